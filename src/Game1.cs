@@ -329,7 +329,7 @@ namespace Neon
         public Song Track1,Track2,Track3,Track4,Track5,MenuTrack;
 
         //Additional
-        BoundingBox S,T,aBlue;
+        BoundingBox S,T,aBlue,BB,BBuni;
         BoundingSphere circle;
         /// <summary>
         /// A single camera instance used for the whole game.
@@ -356,6 +356,7 @@ namespace Neon
         public int Edit_Index = 0;
         public List<SimpleSprite> EditList;
         public string C;
+        string ContentRootDirectory { get { return C; } set { C = value; } }
         Viewport VP = new Viewport();
 
         //Menu
