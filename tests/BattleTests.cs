@@ -1,0 +1,49 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Input;
+using Microsoft.Xna.Framework.Media;
+using Neon;
+using Xunit;
+
+public class BattleTests
+{
+    /// <summary>Splash, single player, level 1, character creation, then Space starts the battle.</summary>
+    public static IEnumerable<object> StartLevelOne(Game1 g)
+    {
+        yield return Keys.Space;
+        yield return Keys.Space;
+        yield return Keys.Enter;
+        yield return Keys.Space;
+        yield return (Func<bool>)(() => g.Tiles.Count > 0 && g.Factory.Count == 2 && !g.menu);
+    }
+
+    static int Alive(Game1 g, int faction)
+    {
+        return g.units.Count(u => u.alive && u.faction == faction);
+    }
+
+    [Fact]
+    public void SinglePlayerBattleBuildsTheLevelBuysUnitsAndTheAIAttacks()
+    {
+        GameDriver.Run(g => Script(g));
+        IEnumerable<object> Script(Game1 g)
+        {
+            foreach (var step in StartLevelOne(g)) { yield return step; }
+            var players = GameDriver.Get<List<Player>>(g, "Players");
+            Assert.Equal(g.Soundtrack[1], MediaPlayer.Queue.ActiveSong);
+            Assert.Contains(g.ObjectiveBuildings, b => b.tex == g.Editor[36].tex); // S1.txt's laser cannon
+            Assert.Equal(0, Alive(g, 0));
+            int money = players[0].resource;
+            yield return Keys.Q; // infantry squad, 4
+            Assert.Equal(3, Alive(g, 0));
+            Assert.True(players[0].resource <= money - 4 + 1);
+            yield return Keys.E; // tank, 10: too little money, nothing is bought
+            Assert.Equal(3, Alive(g, 0));
+            // The static AI builds its squad and sends it away from its base.
+            yield return (Func<bool>)(() => g.units.Any(u => u.alive && u.faction == 1
+                && Vector2.Distance(u.Pos, g.Factory[1].Pos) > 60));
+        }
+    }
+}

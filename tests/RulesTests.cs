@@ -1,0 +1,142 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Input;
+using Neon;
+using Xunit;
+
+public class RulesTests
+{
+    static List<SimpleSprite> Grid()
+    {
+        var tiles = new List<SimpleSprite>();
+        for (int i = 0; i < 6417; i++)
+        {
+            tiles.Add(new SimpleSprite("Grass", new Vector2(30 + 8 * (i % 93), 24 + 8 * (i / 93))) { tile = i });
+        }
+        return tiles;
+    }
+
+    static List<Sprite> Pool(int n)
+    {
+        return Enumerable.Range(0, n).Select(i => new Sprite(new Vector2(-100, -100))).ToList();
+    }
+
+    [Fact]
+    public void SetlevelPlacesTheMapFilesObjectsOnceEachAndTheyBlockTheirTiles()
+    {
+        string dir = Path.Combine(Path.GetTempPath(), "neon-map-" + Guid.NewGuid());
+        Directory.CreateDirectory(dir);
+        File.WriteAllText(Path.Combine(dir, "S1.txt"), "36X230Y420\n25X400Y100\n25X400Y100\n5X500Y300\n");
+        try
+        {
+            GameDriver.Run(g => Script(g));
+        }
+        finally { Directory.Delete(dir, true); }
+        IEnumerable<object> Script(Game1 g)
+        {
+            g.C = dir;
+            foreach (var step in BattleTests.StartLevelOne(g)) { yield return step; }
+            var objects = g.ObjectiveBuildings;
+            Assert.Equal(3, objects.Count);
+            Assert.Equal(new[] { g.Editor[36].tex, g.Editor[25].tex, g.Editor[5].tex }, objects.Select(o => o.tex));
+            Assert.Equal(new[] { new Vector2(230, 420), new Vector2(400, 100), new Vector2(500, 300) }, objects.Select(o => o.Pos));
+            Assert.Equal(new Rectangle(0, 0, 48, 96), objects[0].Rect);
+            // The rock blocks the tiles under it; a tile away from every object is free.
+            Assert.True(g.Tiles.Single(t => t.Pos == new Vector2(406, 104)).blocked);
+            Assert.False(g.Tiles.Single(t => t.Pos == new Vector2(350, 200)).blocked);
+            Assert.Equal(new[] { 5315, 540 }, g.Factory.Select(f => f.tile));
+        }
+    }
+
+    [Fact]
+    public void StaticAIRunsItsStrategyFileQueuingBuildsThenSendingAFullSquad()
+    {
+        string file = Path.GetTempFileName();
+        File.WriteAllText(file, "B 2 1\nA T 0 3 0 0 0\n");
+        var ai = new StaticAI("", file) { Random = false };
+        var players = new List<Player> { new Player { faction = 0 }, new Player { faction = 1 } };
+        var factory = new List<Building>
+        {
+            new Building(null, new Vector2(142, 480)) { owner = 0, tile = 5315 },
+            new Building(null, new Vector2(630, 64)) { owner = 1, tile = 540 },
+        };
+        var units = Pool(3);
+        for (int i = 0; i < 2; i++)
+        {
+            units[i].alive = true; units[i].faction = 1; units[i].type = 1; units[i].Pos = new Vector2(600, 80); units[i].tile = 560;
+        }
+        void Run(int calls)
+        {
+            for (int i = 0; i < calls; i++)
+            {
+                ai.Readline(null, null, factory, null, null, null, null, null, null, null, null, players, units, new List<Building>());
+            }
+        }
+        Run(72);
+        Assert.Equal(new[] { 2 }, ai.Units2build); // B 2 1: one tank
+        ai.Units2build.Clear();
+        Run(72);
+        // Two idle infantry of three: one more squad member is queued, nobody leaves.
+        Assert.Equal(new[] { 0 }, ai.Units2build);
+        Assert.All(units.Take(2), u => Assert.Equal(0, u.task));
+        units[2].alive = true; units[2].faction = 1; units[2].type = 1; units[2].tile = 561;
+        Run(72);
+        Assert.All(units, u => { Assert.Equal(1, u.task); Assert.Equal(5315, u.TargetTile); });
+        File.Delete(file);
+    }
+
+    [Fact]
+    public void ProduceMPunitChargesEachKindAndStopsWithoutMoneyOrAtTheCap()
+    {
+        var maker = new Player();
+        var p = new Player { faction = 0, resource = 3 };
+        var tiles = Grid();
+        var factory = new List<Building> { new Building(null, new Vector2(142, 480)) { owner = 0, tile = 3000 } };
+        var units = Pool(12);
+        void Buy(int code) { maker.produceMPunit(units, tiles, factory, null, p, null, null, null, code, p.faction, null, null, null, null); }
+        int Alive() { return units.Count(u => u.alive); }
+
+        Buy(0);
+        Assert.Equal(0, Alive()); // an infantry squad costs 4
+        Assert.Equal(3, p.resource);
+
+        p.resource = 4;
+        Buy(0);
+        Assert.Equal(3, units.Count(u => u.alive && u.type == 1 && u.faction == 0));
+        Assert.Equal(0, p.resource);
+
+        p.resource = 27;
+        Buy(1); Buy(2); Buy(3);
+        Assert.Equal(new[] { 1, 1, 1, 2, 3, 4 }, units.Where(u => u.alive).Select(u => u.type).OrderBy(t => t));
+        Assert.Equal(0, p.resource); // 5 + 10 + 12
+        Assert.Equal(6, p.unitlimit);
+
+        p.resource = 50;
+        p.unitcap = 6;
+        Buy(2);
+        Assert.Equal(6, Alive());
+        Assert.Equal(50, p.resource);
+    }
+
+    [Fact]
+    public void WinOrLoseEndsTheBattleOnlyWhenOneBaseIsLeft()
+    {
+        var level = new Level { levelnumber = 1 };
+        Objective Check(params int[] owners)
+        {
+            var o = new Objective();
+            var factory = owners.Select(w => new Building(null, Vector2.Zero) { owner = w }).ToList();
+            o.WinORLOSE(level, factory, new List<Building>(), new List<Building>(), 10.1f, null, null, new Player());
+            return o;
+        }
+        Assert.False(Check(0, 1).Stats);
+        Objective won = Check(0);
+        Assert.True(won.Stats && won.wingame);
+        Objective lost = Check(1);
+        Assert.True(lost.Stats);
+        Assert.False(lost.wingame);
+    }
+}
