@@ -25,9 +25,10 @@ namespace Neon
             #region Controls:Pause/unpause the game
             if (menu == true)
             {
-                // While in the menus the airstrike countdown is held at its start value, so every
-                // run begins with the full delay.
+                // While in the menus the airstrike countdown is held at its start value and the
+                // strike is re-armed, so every run begins with the full delay.
                 distancetimer = 10.1f; 
+                planesarrived = false;
 
                 clearmenu = false;
 
@@ -1389,9 +1390,8 @@ namespace Neon
                                                         // resources. Player 1 loses all resources and its
                                                         // unit cap is set to 0, so it can no longer build.
                                                         Players[0].resource += 30;
-                                                        // planesarrived is not cleared by the code here, so
-                                                        // the strike can only happen once while this value
-                                                        // remains true.
+                                                        // planesarrived is cleared on the menu, so the
+                                                        // strike happens once per run.
                                                         planesarrived = true;
                                                         Players[1].resource = 0;
                                                         Players[1].unitcap = 0;

@@ -46,4 +46,27 @@ public class BattleTests
                 && Vector2.Distance(u.Pos, g.Factory[1].Pos) > 60));
         }
     }
+
+    [Fact]
+    public void LevelTwosAirstrikeComesAfterItsCountdownOnEveryRun()
+    {
+        GameDriver.Run(g => Script(g));
+        IEnumerable<object> Script(Game1 g)
+        {
+            yield return Keys.Space;
+            for (int run = 0; run < 2; run++)
+            {
+                yield return Keys.Space; yield return Keys.Right; yield return Keys.Enter; yield return Keys.Space;
+                yield return (Func<bool>)(() => g.Tiles.Count > 0 && g.Factory.Count == 2 && !g.menu);
+                yield return 10;
+                Assert.Empty(g.ObjectiveBuildings.Where(b => b.tex == g.PlaneTex.tex));
+                GameDriver.Set(g, "distancetimer", 1.45f); // the end of the countdown
+                yield return 10;
+                Assert.Equal(3, g.ObjectiveBuildings.Count(b => b.tex == g.PlaneTex.tex));
+                yield return Keys.P; yield return Keys.Down; yield return Keys.Q; // quit to the splash screen
+                Assert.True(g.splash);
+                yield return Keys.Space;
+            }
+        }
+    }
 }
