@@ -2182,6 +2182,7 @@ namespace Neon
 
                     }
                 }
+            }
                 ///
                 /// Actual Pausing
                 ///
@@ -2252,7 +2253,6 @@ namespace Neon
                 }
 
 
-            }
             // The borders are drawn last, framing the 800 × 600 view over everything else.
             TempVector.X = 0;
             TempVector.Y = -26;

@@ -59,7 +59,7 @@ public class BattleTests
                 yield return Keys.Space; yield return Keys.Right; yield return Keys.Enter; yield return Keys.Space;
                 yield return (Func<bool>)(() => g.Tiles.Count > 0 && g.Factory.Count == 2 && !g.menu);
                 yield return 10;
-                Assert.Empty(g.ObjectiveBuildings.Where(b => b.tex == g.PlaneTex.tex));
+                Assert.DoesNotContain(g.ObjectiveBuildings, b => b.tex == g.PlaneTex.tex);
                 GameDriver.Set(g, "distancetimer", 1.45f); // the end of the countdown
                 yield return 10;
                 Assert.Equal(3, g.ObjectiveBuildings.Count(b => b.tex == g.PlaneTex.tex));

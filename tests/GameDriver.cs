@@ -17,12 +17,15 @@ using Neon;
 /// Runs the real Game1, as Program does, on one thread kept for every game of the test run (the
 /// display needs DISPLAY, e.g. Xvfb). A script steers it from a component: it yields a Keys to tap
 /// that key through SDL's own event queue, an int to wait that many frames, or a Func&lt;bool&gt; to
-/// wait until it holds.
+/// wait until it holds; Snap keeps the mean colour of the next frame drawn in LastFrame.
 /// </summary>
 static class GameDriver
 {
     [DllImport("libSDL2-2.0.so.0")]
     static extern int SDL_PushEvent(byte[] ev);
+
+    public static readonly object Snap = new object();
+    public static Vector3 LastFrame;
 
     static readonly BlockingCollection<Action> Work = new BlockingCollection<Action>();
 
@@ -101,8 +104,9 @@ static class GameDriver
         if (SDL_PushEvent(ev) < 0) { throw new InvalidOperationException("SDL_PushEvent failed"); }
     }
 
-    class Feeder : GameComponent
+    class Feeder : DrawableGameComponent
     {
+        bool snap;
         readonly IEnumerator<object> steps;
         int wait;
         Keys? held;
@@ -138,9 +142,21 @@ static class GameDriver
                     case Keys key: Push(key, true); held = key; wait = 2; break;
                     case int frames: wait = frames; break;
                     case Func<bool> condition: until = condition; clock.Restart(); break;
+                    default: if (steps.Current == Snap) { snap = true; wait = 1; } break;
                 }
             }
             catch (Exception e) { Error = e; Game.Exit(); }
+        }
+
+        public override void Draw(GameTime gameTime)
+        {
+            if (!snap) { return; }
+            snap = false;
+            var pixels = new Color[GraphicsDevice.PresentationParameters.BackBufferWidth * GraphicsDevice.PresentationParameters.BackBufferHeight];
+            GraphicsDevice.GetBackBufferData(pixels);
+            Vector3 sum = Vector3.Zero;
+            foreach (Color c in pixels) { sum += c.ToVector3(); }
+            LastFrame = sum / pixels.Length;
         }
     }
 }
