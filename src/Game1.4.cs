@@ -2418,7 +2418,7 @@ namespace Neon
                                                 }
                                             }
                                         }
-                                        if (GamePad.GetState(P3).IsButtonDown(Buttons.RightShoulder) == true)
+                                        if (GamePad.GetState(P3).IsButtonDown(Buttons.RightShoulder) == true && level < 3)
                                         {
                                             for (int I = 0; I < units.Count; I++)
                                             {
@@ -2429,7 +2429,7 @@ namespace Neon
                                             }
                                         }
 
-                                        if (GamePad.GetState(P4).IsButtonDown(Buttons.RightShoulder) == true)
+                                        if (GamePad.GetState(P4).IsButtonDown(Buttons.RightShoulder) == true && level < 3)
                                         {
                                             for (int I = 0; I < units.Count; I++)
                                             {

@@ -202,8 +202,7 @@ class Pathfinding
         {
             unit.Path.RemoveRange(0, unit.Path.Count);//success 
         }
-        // The upper bound allows TargetTile equal to Tilenum, one past the last index.
-        if (unit.TargetTile >= 0 && unit.TargetTile <= Tilenum)
+        if (unit.TargetTile >= 0 && unit.TargetTile < Tilenum)
         {//target is on map 
             if (tiles[unit.TargetTile].blocked)
             {//find substitute
@@ -215,7 +214,7 @@ class Pathfinding
                 {
                     if (i == 99) { unit.TargetTile = unit.tile; }
 
-                    if (unit.TargetTile + i <= Tilenum && tiles[unit.TargetTile + i].blocked == false && tiles[unit.TargetTile + i].Pos.X < 770)
+                    if (unit.TargetTile + i < Tilenum && tiles[unit.TargetTile + i].blocked == false && tiles[unit.TargetTile + i].Pos.X < 770)
                     {
                         unit.TargetTile = unit.TargetTile + i; break;
                     }
@@ -227,7 +226,7 @@ class Pathfinding
                     {
                         unit.TargetTile = unit.TargetTile - (i * 93); break;
                     }
-                    if (unit.TargetTile + (i * 93) <= Tilenum && tiles[unit.TargetTile + (i * 93)].Pos.Y < 590 && tiles[unit.TargetTile + (i * 93)].blocked == false)
+                    if (unit.TargetTile + (i * 93) < Tilenum && tiles[unit.TargetTile + (i * 93)].Pos.Y < 590 && tiles[unit.TargetTile + (i * 93)].blocked == false)
                     {
                         unit.TargetTile = unit.TargetTile + (i * 93); break;
                     }

@@ -27,6 +27,39 @@ static class GameDriver
     public static readonly object Snap = new object();
     public static Vector3 LastFrame;
 
+    [DllImport("libSDL2-2.0.so.0")]
+    static extern int SDL_JoystickAttachVirtual(int type, int naxes, int nbuttons, int nhats);
+    [DllImport("libSDL2-2.0.so.0")]
+    static extern IntPtr SDL_JoystickOpen(int deviceIndex);
+    [DllImport("libSDL2-2.0.so.0")]
+    static extern int SDL_JoystickSetVirtualAxis(IntPtr joystick, int axis, short value);
+
+    /// <summary>
+    /// Attaches an SDL virtual game controller (SDL's stand-in for a pad, no game code involved),
+    /// which MonoGame's GamePad reports as the next free player's pad. Axes: 0/1 left stick
+    /// (y down), 4/5 left/right trigger.
+    /// </summary>
+    public static IntPtr AttachPad()
+    {
+        int index = SDL_JoystickAttachVirtual(1, 6, 15, 0);
+        IntPtr pad = SDL_JoystickOpen(index);
+        if (index < 0 || pad == IntPtr.Zero) { throw new InvalidOperationException("no SDL virtual joystick"); }
+        return pad;
+    }
+
+    [DllImport("libSDL2-2.0.so.0")]
+    static extern int SDL_JoystickSetVirtualButton(IntPtr joystick, int button, byte value);
+
+    public static void Button(IntPtr pad, int button, bool down)
+    {
+        SDL_JoystickSetVirtualButton(pad, button, (byte)(down ? 1 : 0));
+    }
+
+    public static void Axis(IntPtr pad, int axis, short value)
+    {
+        SDL_JoystickSetVirtualAxis(pad, axis, value);
+    }
+
     static readonly BlockingCollection<Action> Work = new BlockingCollection<Action>();
 
     static GameDriver()
