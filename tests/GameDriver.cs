@@ -7,6 +7,7 @@ using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Threading;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Neon;
@@ -69,10 +70,12 @@ static class GameDriver
         thread.Start();
     }
 
-    public static void Run(Func<Game1, IEnumerable<object>> script)
+    /// <summary>Runs the script; trial false buys the full game for this run only.</summary>
+    public static void Run(Func<Game1, IEnumerable<object>> script, bool trial = true)
     {
         Exception error = null;
         var done = new ManualResetEventSlim();
+        Guide.IsTrialMode = trial;
         Work.Add(() =>
         {
             try
@@ -92,6 +95,7 @@ static class GameDriver
             done.Set();
         });
         done.Wait();
+        Guide.IsTrialMode = true;
         if (error != null) { throw new Exception("game script failed: " + error.Message, error); }
     }
 

@@ -59,12 +59,7 @@ public class GamepadTests
     [Fact]
     public void InMultiplayerEachPadDrivesItsOwnPlayersCursorAndSelection()
     {
-        Microsoft.Xna.Framework.GamerServices.Guide.IsTrialMode = false;
-        try
-        {
-            GameDriver.Run(g => Script(g));
-        }
-        finally { Microsoft.Xna.Framework.GamerServices.Guide.IsTrialMode = true; }
+        GameDriver.Run(g => Script(g), trial: false);
         IEnumerable<object> Script(Game1 g)
         {
             foreach (var step in MultiplayerTests.StartMapFour(g)) { yield return step; }
@@ -94,11 +89,7 @@ public class GamepadTests
         // Three rows of 93 tiles; the last tile is blocked, and a wall at column 50 leaves only
         // the bottom row open.
         const int count = 279;
-        var tiles = new List<SimpleSprite>();
-        for (int i = 0; i < count; i++)
-        {
-            tiles.Add(new SimpleSprite("Grass", new Vector2(30 + 8 * (i % 93), 24 + 8 * (i / 93))) { tile = i });
-        }
+        var tiles = RulesTests.Grid(count);
         tiles[count - 1].blocked = true;
         tiles[50].blocked = tiles[143].blocked = true;
         var unit = new Sprite(tiles[100].Pos) { alive = true, tile = 100, TargetTile = count - 1 };

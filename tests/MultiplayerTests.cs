@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Microsoft.Xna.Framework;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Input;
 using Neon;
 using Xunit;
@@ -38,12 +37,7 @@ public class MultiplayerTests
     [Fact]
     public void TwoPlayersJoinReadyAndEachBuysWithTheirOwnKeys()
     {
-        Guide.IsTrialMode = false;
-        try
-        {
-            GameDriver.Run(g => Script(g));
-        }
-        finally { Guide.IsTrialMode = true; }
+        GameDriver.Run(g => Script(g), trial: false);
         IEnumerable<object> Script(Game1 g)
         {
             foreach (var step in StartMapFour(g)) { yield return step; }

@@ -9,10 +9,11 @@ using Xunit;
 
 public class RulesTests
 {
-    static List<SimpleSprite> Grid()
+    /// <summary>The game's tile layout: rows of 93 tiles 8 px apart from (30, 24).</summary>
+    public static List<SimpleSprite> Grid(int count)
     {
         var tiles = new List<SimpleSprite>();
-        for (int i = 0; i < 6417; i++)
+        for (int i = 0; i < count; i++)
         {
             tiles.Add(new SimpleSprite("Grass", new Vector2(30 + 8 * (i % 93), 24 + 8 * (i / 93))) { tile = i });
         }
@@ -93,7 +94,7 @@ public class RulesTests
     {
         var maker = new Player();
         var p = new Player { faction = 0, resource = 3 };
-        var tiles = Grid();
+        var tiles = Grid(6417);
         var factory = new List<Building> { new Building(null, new Vector2(142, 480)) { owner = 0, tile = 3000 } };
         var units = Pool(12);
         void Buy(int code) { maker.produceMPunit(units, tiles, factory, null, p, null, null, null, code, p.faction, null, null, null, null); }
