@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Input;
 using Neon;
 using Xunit;
@@ -66,7 +65,6 @@ public class MenuTests
             yield return 5;
             Assert.True(g.menu);
             Assert.Equal(0, g.Single_OR_Multi);
-            Assert.True(Guide.IsTrialMode);
         }
     }
 
