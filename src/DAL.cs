@@ -16,18 +16,18 @@ namespace Neon
         public int playernum = 1, Eplayernum = 0; //which player does this AI control, and its enemy
         public List<int> Units2build; //build codes 0-3, spawned by Player.produceMPunit
         public List<Building> OBJECTIVES; //the objective the army is sent to
-        string ContentPath;
-        bool Testmode;
         /// <summary>
         /// Live counts taken by MetricAnalysis: own and enemy units alive, resource points held
         /// by each side, and both bases' health.
         /// </summary>
         public int ourUnits, EnemyUnits, ourPoints, EnemyPoints, BaseHP, EBaseHP;
 
+        /// <summary>
+        /// Takes the content folder and the research test mode as the other opponents do; this
+        /// one reads no file and plays the same in both modes.
+        /// </summary>
         public DAL(string contentPath, bool testing)
         {
-            ContentPath = contentPath;
-            Testmode = testing;
             Units2build = new List<int>();
             OBJECTIVES = new List<Building>();
         }
