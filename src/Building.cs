@@ -49,10 +49,10 @@ namespace Neon
             foreach (Building B in ResPoint)
             {
                 // Default sheet layout: frames 21x20, stepped 22 pixels along X every 6 ticks.
-                // Once X passes 80 it wraps to 1, not 0.
+                // Once X passes 80 it wraps to 1, not 0. The chest keeps its own, slower step.
                 B.Rect.Width = 21;
                 B.Rect.Height = 20;
-                if (B.anima > 5)
+                if (B.anima > 5 && B.tex != ChestTex.tex)
                 {
                     B.Rect.X += 22;
                     if (B.Rect.X > 80)
@@ -183,8 +183,8 @@ namespace Neon
         }
 
         /// <summary>
-        /// Single-player capture. Only infantry (type 1) within 30 of a point is counted, and every
-        /// such unit is added to n1 whatever its faction.
+        /// Single-player capture. Only infantry (type 1) within 30 of a point is counted: faction 0
+        /// in n1 and faction 1 in n2.
         /// </summary>
         public void Control(Player p, Player e, List<Sprite> u, List<Building> r)
         {
@@ -204,7 +204,15 @@ namespace Neon
                     {
                         if (zone.Intersects(unit))
                         {
-                            n1++;
+                            switch (n.faction)
+                            {
+                                case 0:
+                                    n1++;
+                                    break;
+                                case 1:
+                                    n2++;
+                                    break;
+                            }
                         }
                     }
                 }

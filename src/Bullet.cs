@@ -54,6 +54,7 @@ namespace Neon
         public void ResetBullet()
         {
             rotation = 0;
+            move_progress = 0;
             Pos.X = -100;
             Pos.Y = -100;
             alive = false;
@@ -218,11 +219,11 @@ namespace Neon
                                     {
                                         if (S.alive)
                                         {
-                                            // targ.Radius is not set here, so it keeps its last
-                                            // value. That value is 50 once any base or objective
-                                            // test has run.
+                                            // Units are tested with the same radius 50 as bases
+                                            // and objectives.
                                             targ.Center.X = S.Pos.X;
                                             targ.Center.Y = S.Pos.Y;
+                                            targ.Radius = 50;
                                             if (m1.Intersects(targ))
                                             {
                                                 if (!shooting)
@@ -485,19 +486,18 @@ namespace Neon
             for (int i = 0; i < b.Count; i++)
             {
                 // Bullet flight. Each alive bullet moves 10% of its remaining distance per step,
-                // so 100 px becomes 90, then 81. move_progress belongs to this Bullet object and
-                // is shared by every bullet in b. About every 11th step it resets whichever bullet
-                // is being processed at that moment.
+                // so 100 px becomes 90, then 81. Each bullet counts its own move_progress and is
+                // reset after about 11 steps of its own flight.
                 if (b[i].alive)
                 {
-                    if (move_progress >= 1.0f)
+                    if (b[i].move_progress >= 1.0f)
                     {
-                        move_progress = 0;
+                        b[i].move_progress = 0;
                         b[i].ResetBullet();
                     }
                     else
                     {
-                        move_progress += move_Speed;
+                        b[i].move_progress += move_Speed;
                         b[i].Pos = b[i].Pos + (b[i].Target - b[i].Pos) * move_Speed;
                     }
                 }

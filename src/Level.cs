@@ -301,7 +301,7 @@ namespace Neon
 						Factory[Factory.Count - 1].owner = 1;
 						
 						ResPoint.Add(new Building(ResPointTex.tex, Tiles[583].Pos));
-						ResPoint[0].tile = 582;
+						ResPoint[0].tile = 583;
 						ResPoint.Add(new Building(ResPointTex.tex, Tiles[2420].Pos));
 						ResPoint[1].tile = 2420;
 						ResPoint.Add(new Building(ResPointTex.tex, Tiles[3111].Pos));
@@ -514,7 +514,7 @@ namespace Neon
 						ResPoint.Add(new Building(HydroplantTex.tex, Tiles[5631].Pos));
 						ResPoint[ResPoint.Count - 1].tile = 5631;
 						ResPoint.Add(new Building(HydroplantTex.tex, Tiles[5615].Pos));
-						ResPoint[ResPoint.Count - 1].tile = 5708;
+						ResPoint[ResPoint.Count - 1].tile = 5615;
                         ResPoint.Add(new Building(HydroplantTex.tex, Tiles[3204].Pos));
 						ResPoint[ResPoint.Count - 1].tile = 3204;
 						ResPoint.Add(new Building(HydroplantTex.tex, Tiles[572].Pos));
@@ -598,11 +598,11 @@ namespace Neon
 
 						Factory.Add(new Building(FactoryTex.tex, Tiles[570].Pos));
 						Factory[Factory.Count-1].owner = 2;
-						Factory[Factory.Count-1].tile = 572;
+						Factory[Factory.Count-1].tile = 570;
 
 						Factory.Add(new Building(FactoryTex.tex, Tiles[630].Pos));
 						Factory[Factory.Count-1].owner = 3;
-						Factory[Factory.Count-1].tile = 628;
+						Factory[Factory.Count-1].tile = 630;
 						
 						ResPoint.Add(new Building(HydroplantTex.tex, Tiles[5996].Pos));
 						ResPoint[ResPoint.Count - 1].tile = 5996;
@@ -836,7 +836,7 @@ namespace Neon
 						
 						Factory.Add(new Building(FactoryTex.tex, Tiles[5347].Pos));
 						Factory[Factory.Count-1].owner = 0;
-						Factory[Factory.Count-1].tile = 5345;
+						Factory[Factory.Count-1].tile = 5347;
 						
 						Factory.Add(new Building(FactoryTex.tex, Tiles[1316].Pos));
 						Factory[Factory.Count-1].owner = 1;
@@ -1281,7 +1281,7 @@ namespace Neon
 			foreach (Building b in Factory)
 			{
 				AA.Min = new Vector3(b.Pos, 0);
-				AA.Max = new Vector3(b.Pos.X + b.Rect.Width, b.Pos.Y + b.Rect.Width, 0);
+				AA.Max = new Vector3(b.Pos.X + b.Rect.Width, b.Pos.Y + b.Rect.Height, 0);
 				
 				foreach(SimpleSprite w in s)
 				{

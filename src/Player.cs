@@ -225,8 +225,7 @@ namespace Neon
                 {
                     Indicators[0].Rect.X = 0;
                     Indicators[0].Rect.Y = 0;
-                    // This top tier is 60 wide here but 64 in the multiplayer loop below.
-                    Indicators[0].Rect.Width = 60;
+                    Indicators[0].Rect.Width = 64;
                     Indicators[0].Rect.Height = height;
                 }
             }
@@ -293,12 +292,11 @@ namespace Neon
                         case 0:
                         // Infantry comes in squads of three for 4 resource. Only the cap check is
                         // done up front, so a squad can take unitlimit up to unitcap + 2. The
-                        // charge is taken before any pool slot is found, so a full pool still
-                        // costs resource. This is also the only kind that checks the factory is
-                        // still standing.
+                        // charge is taken when the first squad member finds a pool slot, so a
+                        // full pool costs nothing. Every kind checks the factory is still
+                        // standing.
                         if (a.unitlimit < a.unitcap && a.resource >= 4 && building[k].health > 0)
                         {
-                            a.resource = a.resource - 4;
 
 
                             // The outer loop runs three times, and each pass fills the first dead
@@ -310,6 +308,10 @@ namespace Neon
                                 {
                                     if (!units[i].alive)
                                     {
+                                        if (j == 0)
+                                        {
+                                            a.resource = a.resource - 4;
+                                        }
                                         units[i].reset_unit();
                                         units[i].Pos.X = building[k].Pos.X - 8;
                                         units[i].Pos.Y = building[k].Pos.Y + 8;
@@ -320,10 +322,8 @@ namespace Neon
                                         units[i].range = InfRange;
                                         units[i].faction = a.faction;
                                         units[i].type = 1;
-                                        // Next's upper bound is exclusive, so the last offset in
-                                        // Placement_Points is never picked at random; only the
-                                        // fallback scan below can reach it.
-                                        int p = Rand.Next(0, Placement_Points.Count - 1);
+                                        // Any offset in Placement_Points may be picked at random.
+                                        int p = Rand.Next(0, Placement_Points.Count);
                                         // Assumes factory tile plus offset lies inside Tiles. A
                                         // factory near the map edge would index out of range.
                                         if (!Tiles[building[k].tile + Placement_Points[p]].blocked)
@@ -359,9 +359,8 @@ namespace Neon
                                         // earlier Pos is only temporary.
                                         units[i].Pos = Tiles[units[i].tile].Pos;
                                         units[i].TargetTile = units[i].tile ;
-                                        // Only infantry marks its spawn tile as blocked. The other
-                                        // kinds leave it free, so a later unit can spawn on the
-                                        // same tile.
+                                        // Every kind marks its spawn tile as blocked, so a later
+                                        // unit does not spawn on the same tile.
                                         Tiles[units[i].tile].blocked = true;
                                         units[i].type = 1;
                                         a.unitlimit++;
@@ -378,7 +377,7 @@ namespace Neon
                         case 1:
                         // The resource check comes before the cap check, and the cost is taken
                         // only once a free slot is found.
-                        if (a.unitlimit < a.unitcap && a.resource >= 5)
+                        if (a.unitlimit < a.unitcap && a.resource >= 5 && building[k].health > 0)
                             {
                                 for (int i = 0; i < units.Count; i++)
                                 {
@@ -396,7 +395,7 @@ namespace Neon
                                         units[i].firingspeed = HInfFspeed;
                                         units[i].alive = true;
                                         units[i].faction = a.faction;
-                                        int p = Rand.Next(0, Placement_Points.Count - 1);
+                                        int p = Rand.Next(0, Placement_Points.Count);
                                         if (!Tiles[building[k].tile + Placement_Points[p]].blocked)
                                         {
 
@@ -427,6 +426,7 @@ namespace Neon
                                         units[i].Pos = Tiles[units[i].tile].Pos;
 
                                         units[i].TargetTile = units[i].tile;
+                                        Tiles[units[i].tile].blocked = true;
                                         a.unitlimit++;
                                         a.BUILDING++;
                                         break;
@@ -437,7 +437,7 @@ namespace Neon
                         break;
 
                         case 2:
-                        if (a.unitlimit < a.unitcap && a.resource >= 10)
+                        if (a.unitlimit < a.unitcap && a.resource >= 10 && building[k].health > 0)
                             {
 
                                 for (int i = 0; i < units.Count; i++)
@@ -460,7 +460,7 @@ namespace Neon
                                         // frames.
                                         units[i].Rect = new Rectangle(0, 16 * a.faction, 16, 16);
                                         units[i].alive = true;
-                                        int p = Rand.Next(0, Placement_Points.Count - 1);
+                                        int p = Rand.Next(0, Placement_Points.Count);
                                         if (!Tiles[building[k].tile + Placement_Points[p]].blocked)
                                         {
 
@@ -486,6 +486,7 @@ namespace Neon
                                         }
                                         units[i].Pos = Tiles[units[i].tile].Pos;
                                         units[i].TargetTile = units[i].tile;
+                                        Tiles[units[i].tile].blocked = true;
                                         units[i].type = 3;
                                         a.BUILDING++;
                                         break;
@@ -494,7 +495,7 @@ namespace Neon
                             }
                             break;
                         case 3:
-                        if (a.unitlimit < a.unitcap && a.resource >= 12)
+                        if (a.unitlimit < a.unitcap && a.resource >= 12 && building[k].health > 0)
                             {
                                 for (int i = 0; i < units.Count; i++)
                                 {
@@ -513,7 +514,7 @@ namespace Neon
                                         units[i].firingspeed = ArtFspeed;
                                         units[i].alive = true;
                                         units[i].faction = a.faction;
-                                        int p = Rand.Next(0, Placement_Points.Count - 1);
+                                        int p = Rand.Next(0, Placement_Points.Count);
                                         if (!Tiles[building[k].tile + Placement_Points[p]].blocked)
                                         {
                                             units[i].tile = building[k].tile + Placement_Points[p];
@@ -538,6 +539,7 @@ namespace Neon
                                         }
                                         units[i].Pos = Tiles[units[i].tile].Pos;
                                         units[i].TargetTile = units[i].tile;
+                                        Tiles[units[i].tile].blocked = true;
                                         a.unitlimit++;
                                         a.BUILDING++;
                                         break;

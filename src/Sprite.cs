@@ -249,8 +249,8 @@ namespace Neon
                     //Tank
                     case 3:
                     // Body frames change only at the Anim thresholds. Frame 0 is set only when
-                    // Anim is exactly 0, right after a wrap.
-                    if (Anim == 0)
+                    // Anim is exactly 1, on the first update after a wrap or a reset.
+                    if (Anim == 1)
                     {
 
                         Rect.X = 0;
@@ -346,7 +346,7 @@ namespace Neon
                     break;
                     //Artillery
                     case 4:
-                    if (Anim == 0)
+                    if (Anim == 1)
                     {
 
                         Rect.X = 0;

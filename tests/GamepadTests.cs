@@ -97,6 +97,19 @@ public class GamepadTests
         object finder = Activator.CreateInstance(type, count);
         MethodInfo find = type.GetMethod("Find_PATH");
 
+        unit.TargetTile = count; // one past the last tile: off the map, the unit stays
+        find.Invoke(finder, new object[] { tiles, count, unit });
+        Assert.Equal(100, unit.TargetTile);
+
+        // A blocked target at the start of the last row, closed in left, right and above: the
+        // search skips the row below, which is off the map, and takes the next tile along.
+        tiles[185].blocked = tiles[187].blocked = tiles[93].blocked = tiles[186].blocked = true;
+        unit.TargetTile = 186;
+        find.Invoke(finder, new object[] { tiles, count, unit });
+        Assert.Equal(188, unit.TargetTile);
+        tiles[185].blocked = tiles[187].blocked = tiles[93].blocked = tiles[186].blocked = false;
+
+        unit.TargetTile = count - 1;
         find.Invoke(finder, new object[] { tiles, count, unit });
         Assert.Equal(count - 2, unit.TargetTile); // the free tile beside it
 

@@ -120,6 +120,52 @@ public class RulesTests
         Buy(2);
         Assert.Equal(6, Alive());
         Assert.Equal(50, p.resource);
+
+        // A destroyed factory builds nothing of any kind.
+        p.unitcap = 50;
+        factory[0].health = 0;
+        Buy(1); Buy(2); Buy(3);
+        Assert.Equal(6, Alive());
+        Assert.Equal(50, p.resource);
+    }
+
+    [Fact]
+    public void SinglePlayerCaptureGoesToTheSideWithMoreInfantryInTheZone()
+    {
+        var points = new List<Building> { new Building(null, new Vector2(100, 100)), new Building(null, new Vector2(400, 100)) };
+        var units = Pool(3);
+        units[0].faction = 1; units[0].type = 1; units[0].Pos = new Vector2(110, 100);
+        units[1].faction = 0; units[1].type = 1; units[1].Pos = new Vector2(400, 110);
+        units[2].faction = 1; units[2].type = 1; units[2].Pos = new Vector2(390, 100);
+        new Building(null, Vector2.Zero).Control(new Player(), new Player { slowupdate = 18 }, units, points);
+        Assert.Equal(2, points[0].owner); // the enemy's infantry takes it
+        Assert.Equal(0, points[1].owner); // one of each: nobody holds it
+    }
+
+    [Fact]
+    public void EveryBulletInThePoolFliesItsWholeCourse()
+    {
+        var shooter = new Bullet();
+        var pool = new List<Bullet> { new Bullet(), new Bullet() };
+        void Step(int frames)
+        {
+            for (int i = 0; i < frames; i++)
+            {
+                shooter.MPFire(new List<Sprite>(), pool, shooter, new List<Building>(), null, null, null, null, null, null, null, null, null, null, null, null,
+                    false, new List<Building>(), null, null, null, null, null, true, 1, new List<Building>());
+            }
+        }
+        pool[0].alive = true; pool[0].Target = new Vector2(100, 0);
+        Step(5);
+        pool[1].alive = true; pool[1].Target = new Vector2(100, 0);
+        Step(5);
+        Assert.All(pool, b => Assert.True(b.alive));
+        Assert.True(pool[1].Pos.X > 30 && pool[1].Pos.X < 100); // on its way
+        Step(2);
+        Assert.False(pool[0].alive); // ten steps of its own, then it is done
+        Assert.True(pool[1].alive);
+        Step(5);
+        Assert.False(pool[1].alive);
     }
 
     [Fact]
