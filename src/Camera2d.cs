@@ -39,7 +39,7 @@ namespace Neon
 
         /// <summary>
         /// Arrow keys pan one world unit per call. A raises X zoom by 0.001 and S lowers Y zoom by
-        /// 0.001. Nothing clamps them, so Y zoom can reach 0 or go negative.
+        /// 0.001 while it stays above 0.001, so the view never collapses or flips.
         /// </summary>
         public void control()
         {
@@ -60,7 +60,7 @@ namespace Neon
             KeyboardState x = Keyboard.GetState();
             if (x.IsKeyDown(Keys.A))
                 _xzoom += .001f;
-            if (Keyboard.GetState().IsKeyDown(Keys.S))
+            if (Keyboard.GetState().IsKeyDown(Keys.S) && _yzoom > .001f)
                 _yzoom -= .001f;
 
 

@@ -739,8 +739,8 @@ namespace Neon
 
                             foreach (Sprite ja in units)
                             {
-                                b.Center.X = B.Pos.X;
-                                b.Center.Y = B.Pos.Y;
+                                b.Center.X = ja.Pos.X;
+                                b.Center.Y = ja.Pos.Y;
                                 b.Radius = 3;
                                 if (ja.type == 1)
                                 {
@@ -1398,9 +1398,9 @@ namespace Neon
                                 Explosions[i].Rect.Width = 0;
                                 Explosions[i].Rect.Height = 0;
                                 Explosions[i].alive = false;
-                                // break leaves the whole explosion loop, so explosions after this
-                                // one skip drawing for this frame once one finishes.
-                                break;
+                                // continue goes on to the next explosion, which is still drawn
+                                // this frame.
+                                continue;
                             }
                         }
                     }
@@ -1423,7 +1423,7 @@ namespace Neon
                                 Explosions[i].Rect.Width = 0;
                                 Explosions[i].Rect.Height = 0;
                                 Explosions[i].alive = false;
-                                break;
+                                continue;
                             }
                         }
                     }
@@ -1446,7 +1446,7 @@ namespace Neon
                                 Explosions[i].Rect.Width = 0;
                                 Explosions[i].Rect.Height = 0;
                                 Explosions[i].alive = false;
-                                break;
+                                continue;
                             }
                         }
                     }
@@ -1471,7 +1471,7 @@ namespace Neon
                                 Explosions[i].Rect.Width = 0;
                                 Explosions[i].Rect.Height = 0;
                                 Explosions[i].alive = false;
-                                break;
+                                continue;
                             }
                         }
                     }

@@ -864,7 +864,7 @@ namespace Neon
                                 }
                                 if (player.P4_selected == false)
                                 {
-                                    if (Keyboard.GetState().IsKeyDown(Keys.T) || GamePad.GetState(P4).ThumbSticks.Left.X > 0 && PGamepad4.ThumbSticks.Left.X <= 0)
+                                    if (Keyboard.GetState().IsKeyDown(Keys.T) && PKeys.IsKeyDown(Keys.T) != true || GamePad.GetState(P4).ThumbSticks.Left.X > 0 && PGamepad4.ThumbSticks.Left.X <= 0)
                                     {
                                         switch (player.p4choice)
                                         {
@@ -882,7 +882,7 @@ namespace Neon
                                                 break;
                                         }
                                     }
-                                    if (Keyboard.GetState().IsKeyDown(Keys.Left) || GamePad.GetState(P4).ThumbSticks.Left.X < 0 && PGamepad4.ThumbSticks.Left.X >= 0)
+                                    if (Keyboard.GetState().IsKeyDown(Keys.Left) && PKeys.IsKeyDown(Keys.Left) != true || GamePad.GetState(P4).ThumbSticks.Left.X < 0 && PGamepad4.ThumbSticks.Left.X >= 0)
                                     {
                                         switch (player.p4choice)
                                         {
@@ -1247,11 +1247,11 @@ namespace Neon
                                         }
                                         #endregion
                                         #region TIMING THE Program
-                                        // The accumulator grows by the total elapsed game time on
-                                        // every frame, not by the frame's own time. The logic tick
-                                        // below runs only once current catches up with next, and
-                                        // next is then pushed delay.Ticks ahead of current.
-                                        current += gameTime.TotalGameTime.Ticks;
+                                        // The accumulator grows by each frame's own elapsed time.
+                                        // The logic tick below runs only once current catches up
+                                        // with next, and next is then pushed delay.Ticks ahead of
+                                        // current.
+                                        current += gameTime.ElapsedGameTime.Ticks;
                                         // Everything inside this block runs once per logic tick,
                                         // not once per frame. That covers AI, pathing, firing, the
                                         // win check and the airstrike. Their rates are set by
@@ -1589,8 +1589,8 @@ namespace Neon
                                                         for (int P = 0; P < Explosions.Count; P++)
                                                         {
                                                             // Explosion objects are reused from a fixed pool.
-                                                            // Only those not alive are taken, and none are ever
-                                                            // created here.
+                                                            // The first one not alive is taken, and none are
+                                                            // ever created here.
                                                             if (Explosions[P].alive == false)
                                                             {
                                                                 Explosions[P].Pos = units[I].Pos;
@@ -1606,6 +1606,7 @@ namespace Neon
                                                                 // The explosion's speed field carries the unit's
                                                                 // faction.
                                                                 Explosions[P].speed = units[I].faction;
+                                                                break;
                                                             }
                                                         }
                                                         break;
@@ -1624,6 +1625,7 @@ namespace Neon
                                                                 Explosions[P].Rect.Height = 20;
                                                                 Explosions[P].rot = units[I].rotation;
                                                                 Explosions[P].speed = units[I].faction;
+                                                                break;
                                                             }
                                                         }
                                                         break;
@@ -1642,6 +1644,7 @@ namespace Neon
                                                                 Explosions[P].Rect.Height = 32;
                                                                 Explosions[P].rot = units[I].rotation;
                                                                 Explosions[P].speed = units[I].faction;
+                                                                break;
                                                             }
                                                         }
                                                         break;
@@ -1660,6 +1663,7 @@ namespace Neon
                                                                 Explosions[P].Rect.Height = 32;
                                                                 Explosions[P].rot = units[I].rotation;
                                                                 Explosions[P].speed = units[I].faction;
+                                                                break;
                                                             }
                                                         }
                                                         break;
@@ -2104,7 +2108,7 @@ namespace Neon
                                             #endregion
                                         }
                                         #region TIMING THE PROGAM
-                                        current += gameTime.TotalGameTime.Ticks;
+                                        current += gameTime.ElapsedGameTime.Ticks;
                                         if (current >= next)
                                         {
                                             next = current + delay.Ticks;
@@ -2194,51 +2198,51 @@ namespace Neon
                                         OBJECTIVE.MP_WIN_LOSE(Factory, units, Players);
 
                                         #region  Player Control Section By Spawning Mechanic
-                                        // In multiplayer, the keyboard spawn keys have no edge
-                                        // test, so holding a key asks for a unit on every frame.
-                                        if (GamePad.GetState(P1).IsButtonDown(Buttons.A) == true && PGamepad.IsButtonUp(Buttons.A) == true || Keyboard.GetState().IsKeyDown(Keys.Q) == true)
+                                        // Spawn keys take one edge press each, as in single
+                                        // player.
+                                        if (GamePad.GetState(P1).IsButtonDown(Buttons.A) == true && PGamepad.IsButtonUp(Buttons.A) == true || Keyboard.GetState().IsKeyDown(Keys.Q) == true && PKeys.IsKeyDown(Keys.Q) != true)
                                         {
                                             player.produceMPunit(units, Tiles, Factory, InfrantryTex, Players[0],
                                                 TankTex, ArtillaryTex, HeavyInfTex,
                                                 0, Players[0].faction, TankGunTex, InfGunTex, HinfGunTex, ArtGunTex);
                                         }//Spawn infintry
-                                        if ((GamePad.GetState(P1).IsButtonDown(Buttons.B) == true && PGamepad.IsButtonUp(Buttons.B) == true || Keyboard.GetState().IsKeyDown(Keys.W) == true))
+                                        if ((GamePad.GetState(P1).IsButtonDown(Buttons.B) == true && PGamepad.IsButtonUp(Buttons.B) == true || Keyboard.GetState().IsKeyDown(Keys.W) == true && PKeys.IsKeyDown(Keys.W) != true))
                                         {
                                             player.produceMPunit(units, Tiles, Factory, InfrantryTex,
                                                 Players[0], TankTex, ArtillaryTex, HeavyInfTex,
                                                 1, Players[0].faction, TankGunTex, InfGunTex, HinfGunTex, ArtGunTex);
                                         }//Spawn Tank
-                                        if ((GamePad.GetState(P1).IsButtonDown(Buttons.X) == true && PGamepad.IsButtonUp(Buttons.X) == true || Keyboard.GetState().IsKeyDown(Keys.E) == true))
+                                        if ((GamePad.GetState(P1).IsButtonDown(Buttons.X) == true && PGamepad.IsButtonUp(Buttons.X) == true || Keyboard.GetState().IsKeyDown(Keys.E) == true && PKeys.IsKeyDown(Keys.E) != true))
                                         {
                                             player.produceMPunit(units, Tiles, Factory, InfrantryTex,
                                                 Players[0], TankTex, ArtillaryTex, HeavyInfTex,
                                                 2, Players[0].faction, TankGunTex, InfGunTex, HinfGunTex, ArtGunTex);
                                         }//Spawn Artillary 
-                                        if ((GamePad.GetState(P1).IsButtonDown(Buttons.Y) == true && PGamepad.IsButtonUp(Buttons.Y) == true || Keyboard.GetState().IsKeyDown(Keys.R) == true))
+                                        if ((GamePad.GetState(P1).IsButtonDown(Buttons.Y) == true && PGamepad.IsButtonUp(Buttons.Y) == true || Keyboard.GetState().IsKeyDown(Keys.R) == true && PKeys.IsKeyDown(Keys.R) != true))
                                         {
                                             player.produceMPunit(units, Tiles, Factory, InfrantryTex,
                                                 Players[0], TankTex, ArtillaryTex, HeavyInfTex,
                                                 3, Players[0].faction, TankGunTex, InfGunTex, HinfGunTex, ArtGunTex);
                                         }// Spawn heavy inf 
-                                        if ((GamePad.GetState(P2).IsButtonDown(Buttons.A) == true && PGamepad2.IsButtonUp(Buttons.A) == true || Keyboard.GetState().IsKeyDown(Keys.A) == true))
+                                        if ((GamePad.GetState(P2).IsButtonDown(Buttons.A) == true && PGamepad2.IsButtonUp(Buttons.A) == true || Keyboard.GetState().IsKeyDown(Keys.A) == true && PKeys.IsKeyDown(Keys.A) != true))
                                         {
                                             player.produceMPunit(units, Tiles, Factory, InfrantryTex,
                                                 Players[1], TankTex, ArtillaryTex, HeavyInfTex,
                                                 0, Players[1].faction, TankGunTex, InfGunTex, HinfGunTex, ArtGunTex);
                                         }
-                                        if ((GamePad.GetState(P2).IsButtonDown(Buttons.B) == true && PGamepad2.IsButtonUp(Buttons.B) == true || Keyboard.GetState().IsKeyDown(Keys.S) == true))
+                                        if ((GamePad.GetState(P2).IsButtonDown(Buttons.B) == true && PGamepad2.IsButtonUp(Buttons.B) == true || Keyboard.GetState().IsKeyDown(Keys.S) == true && PKeys.IsKeyDown(Keys.S) != true))
                                         {
                                             player.produceMPunit(units, Tiles, Factory, InfrantryTex,
                                                 Players[1], TankTex, ArtillaryTex, HeavyInfTex,
                                                 1, Players[1].faction, TankGunTex, InfGunTex, HinfGunTex, ArtGunTex);
                                         }// Spawn tank
-                                        if ((GamePad.GetState(P2).IsButtonDown(Buttons.X) == true && PGamepad2.IsButtonUp(Buttons.X) == true || Keyboard.GetState().IsKeyDown(Keys.D) == true))
+                                        if ((GamePad.GetState(P2).IsButtonDown(Buttons.X) == true && PGamepad2.IsButtonUp(Buttons.X) == true || Keyboard.GetState().IsKeyDown(Keys.D) == true && PKeys.IsKeyDown(Keys.D) != true))
                                         {
                                             player.produceMPunit(units, Tiles, Factory, InfrantryTex,
                                                 Players[1], TankTex, ArtillaryTex, HeavyInfTex,
                                                 2, Players[1].faction, TankGunTex, InfGunTex, HinfGunTex, ArtGunTex);
                                         }// Spawn artillary
-                                        if ((GamePad.GetState(P2).IsButtonDown(Buttons.Y) == true && PGamepad2.IsButtonUp(Buttons.Y) == true || Keyboard.GetState().IsKeyDown(Keys.F) == true))
+                                        if ((GamePad.GetState(P2).IsButtonDown(Buttons.Y) == true && PGamepad2.IsButtonUp(Buttons.Y) == true || Keyboard.GetState().IsKeyDown(Keys.F) == true && PKeys.IsKeyDown(Keys.F) != true))
                                         {
                                             player.produceMPunit(units, Tiles, Factory, InfrantryTex,
                                                 Players[1], TankTex, ArtillaryTex, HeavyInfTex,
@@ -2250,7 +2254,7 @@ namespace Neon
                                         // P1's.
                                         if (P3 != P1 && P4 != P1 && level < 3)
                                         {
-                                            if ((GamePad.GetState(P3).IsButtonDown(Buttons.A) == true && PGamepad3.IsButtonUp(Buttons.A) == true || Keyboard.GetState().IsKeyDown(Keys.N) == true))
+                                            if ((GamePad.GetState(P3).IsButtonDown(Buttons.A) == true && PGamepad3.IsButtonUp(Buttons.A) == true || Keyboard.GetState().IsKeyDown(Keys.N) == true && PKeys.IsKeyDown(Keys.N) != true))
                                             {
                                                 player.produceMPunit(units, Tiles, Factory, InfrantryTex,
                                                     Players[2], TankTex, ArtillaryTex, HeavyInfTex,
@@ -2274,7 +2278,7 @@ namespace Neon
                                                     Players[2], TankTex, ArtillaryTex, HeavyInfTex,
                                                     3, Players[2].faction, TankGunTex, InfGunTex, HinfGunTex, ArtGunTex);
                                             }// spawn heavy infrantry
-                                            if ((GamePad.GetState(P4).IsButtonDown(Buttons.A) == true && PGamepad4.IsButtonUp(Buttons.A) == true || Keyboard.GetState().IsKeyDown(Keys.M) == true))
+                                            if ((GamePad.GetState(P4).IsButtonDown(Buttons.A) == true && PGamepad4.IsButtonUp(Buttons.A) == true || Keyboard.GetState().IsKeyDown(Keys.M) == true && PKeys.IsKeyDown(Keys.M) != true))
                                             {
                                                 player.produceMPunit(units, Tiles, Factory, InfrantryTex,
                                                     Players[3], TankTex, ArtillaryTex, HeavyInfTex,
@@ -2322,6 +2326,7 @@ namespace Neon
                                                                 Explosions[P].Rect.Height = 20;
                                                                 Explosions[P].rot = units[I].rotation;
                                                                 Explosions[P].speed = units[I].faction;
+                                                                break;
                                                             }
                                                         }
                                                         break;
@@ -2340,6 +2345,7 @@ namespace Neon
                                                                 Explosions[P].Rect.Height = 20;
                                                                 Explosions[P].rot = units[I].rotation;
                                                                 Explosions[P].speed = units[I].faction;
+                                                                break;
                                                             }
                                                         }
                                                         break;
@@ -2358,6 +2364,7 @@ namespace Neon
                                                                 Explosions[P].Rect.Height = 32;
                                                                 Explosions[P].rot = units[I].rotation;
                                                                 Explosions[P].speed = units[I].faction;
+                                                                break;
                                                             }
                                                         }
                                                         break;
@@ -2376,6 +2383,7 @@ namespace Neon
                                                                 Explosions[P].Rect.Height = 32;
                                                                 Explosions[P].rot = units[I].rotation;
                                                                 Explosions[P].speed = units[I].faction;
+                                                                break;
                                                             }
                                                         }
                                                         break;

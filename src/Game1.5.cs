@@ -44,9 +44,8 @@ namespace Neon
                 //--DRAW--//
                 DrawingEngine.DRAW(graphics.GraphicsDevice, spriteBatch, Tiles, units, Factory, Bullets, ResPoint, Text, player, gameTime, Terrain, paused, Text, OBJECTIVE, Explosions, ObjectiveBuildings, Cursor, Single_OR_Multi, Players, WaterTex, volume,TreeTex,clearmenu,Single_OR_Multi,distancetimer, LEVEL.levelnumber, Indicator,ArtillaryexplosionTex, TankexplosionTex, InfrantryexplosionTex, HInfrantryexplosionTex, CityBlocks, Cars,explosionTex,PlaneExplosions, FlagTex, ResPointTex,TurretTex, TurretBaseTex, LaserCannonTex,GasStationTex, LaserTex, LaserTex2,LaserTex3, FACE,BridgeTex,BridgeSideTex,Hairtex,BeardTex,FaceTex,BodyTex,player,redtex,bluetex,yellowtex,purpletex,EDITMODE,Editor,Edit_Index,new Vector2(mouse.X,mouse.Y), EditList,cam,false, AIRandomList, WinLose,Base_Damage,Cash_1,Cash_2,Cash_3,Cash_4,Cash_5,Infantry_Select,HInfantry_Select,Tank_Select,Art_Select,LaserCanonStand,BULLET,InfrantryTex,InfGunTex,HeavyInfTex,HinfGunTex,ArtillaryTex,ArtGunTex,TankTex,TankGunTex,GrassTex,SnowTex,DesertTex,RoadTex,RockTex,WaterTex,SandVergeV,OBJECTIVE.Stats,Menu,P1_Circle,P2_Circle,P3_Circle,P4_Circle,PlaneTex,PlaneTex2,pauseoption,border,border2,Airsupportlogo,bar,barline,AirSupportText);
 
-                // DrawStats is passed Players[1], the second entry, so a list holding exactly one
-                // player would throw here even though the count check passes.
-                if (Players.Count > 0) 
+                // DrawStats is passed Players[1], the second entry, so it needs two players.
+                if (Players.Count > 1) 
                 { 
                     DrawingEngine.DrawStats(graphics.GraphicsDevice, spriteBatch,Text,OBJECTIVE.wingame,player,Players[1],Single_OR_Multi,Factory,OBJECTIVE,Menu,level);
                 }

@@ -39,11 +39,29 @@ public class BattleTests
             yield return Keys.Q; // infantry squad, 4
             Assert.Equal(3, Alive(g, 0));
             Assert.True(players[0].resource <= money - 4 + 1);
+            // A turret goes to the side whose infantry stands by it; a turret nobody is near stays
+            // neutral.
+            Sprite mine = g.units.First(u => u.alive && u.faction == 0);
+            var near = new Building(g.TurretTex.tex, mine.Pos);
+            var far = new Building(g.TurretTex.tex, new Vector2(40, 40));
+            g.ObjectiveBuildings.Add(near);
+            g.ObjectiveBuildings.Add(far);
+            yield return 2;
+            Assert.Equal(1, near.owner);
+            Assert.Equal(0, far.owner);
+            g.ObjectiveBuildings.Remove(near);
+            g.ObjectiveBuildings.Remove(far);
             yield return Keys.E; // tank, 10: too little money, nothing is bought
             Assert.Equal(3, Alive(g, 0));
             // The static AI builds its squad and sends it away from its base.
             yield return (Func<bool>)(() => g.units.Any(u => u.alive && u.faction == 1
                 && Vector2.Distance(u.Pos, g.Factory[1].Pos) > 60));
+            // A unit that dies leaves one explosion where it stood.
+            Vector2 at = mine.Pos;
+            mine.health = 0;
+            yield return 1;
+            Assert.False(mine.alive);
+            Assert.Equal(1, g.Explosions.Count(e => e.alive && e.Pos == at));
         }
     }
 

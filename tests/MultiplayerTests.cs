@@ -45,16 +45,24 @@ public class MultiplayerTests
             Assert.Equal(2, players.Count);
             Assert.Equal(2, g.Factory.Count);
             Assert.Equal(2, g.Cursor.Count);
+            players[0].resource = players[1].resource = 20;
             int p1 = players[0].resource, p2 = players[1].resource;
-            yield return Keys.Q;
+            yield return Keys.Q; // held for a few frames: one squad
             Assert.True(players[0].resource < p1);
             Assert.True(players[1].resource >= p2); // P2 pays nothing
-            Assert.True(g.units.Count(u => u.alive && u.faction == 0) >= 3);
+            Assert.Equal(3, g.units.Count(u => u.alive && u.faction == 0));
             p1 = players[0].resource;
             yield return Keys.A;
             Assert.True(players[1].resource < p2);
             Assert.True(players[0].resource >= p1);
             Assert.True(g.units.Count(u => u.alive && u.faction == 1) >= 3);
+            // A unit that dies leaves one explosion where it stood.
+            Sprite dead = g.units.First(u => u.alive && u.faction == 1);
+            Vector2 at = dead.Pos;
+            dead.health = 0;
+            yield return 1;
+            Assert.False(dead.alive);
+            Assert.Equal(1, g.Explosions.Count(e => e.alive && e.Pos == at));
         }
     }
 

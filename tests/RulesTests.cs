@@ -130,6 +130,21 @@ public class RulesTests
     }
 
     [Fact]
+    public void HoldingSKeepsTheCamerasYZoomAboveZero()
+    {
+        GameDriver.Run(g => Script(g));
+        IEnumerable<object> Script(Game1 g)
+        {
+            var cam = GameDriver.Get<Camera2d>(g, "cam");
+            GameDriver.Push(Keys.S, true);
+            yield return 2;
+            for (int i = 0; i < 2000; i++) { cam.control(); }
+            GameDriver.Push(Keys.S, false);
+            Assert.True(cam._yzoom > 0 && cam._yzoom < 0.01f);
+        }
+    }
+
+    [Fact]
     public void SinglePlayerCaptureGoesToTheSideWithMoreInfantryInTheZone()
     {
         var points = new List<Building> { new Building(null, new Vector2(100, 100)), new Building(null, new Vector2(400, 100)) };
