@@ -13,9 +13,8 @@ namespace Neon
     public class SpronckAI
     {
         /// <summary>
-        /// Current band for each metric, always one of "L", "M" or "H". LoadCaseList writes into
-        /// these same fields while it parses, so after any file load they hold the last case read,
-        /// not the live match.
+        /// Current band for each metric, always one of "L", "M" or "H". LoadCaseList parses into
+        /// locals of the same names, so a file load leaves the live match in these fields.
         /// </summary>
         string UnitCount, EnemyUnitCount, Money, EnemyMoney, Phase, income, BaseHP, EBaseHP, Strategy;
         public bool Metrics_required;
@@ -97,11 +96,11 @@ namespace Neon
 
             // Money bands: under 10 is L, 10 to 14 is M, 15 or more is H.
             if (MP[playernum].resource < 10) { Money = "L"; }
-            if (MP[playernum].resource >= 10 & MP[1].resource < 15) { Money = "M"; }
+            if (MP[playernum].resource >= 10 & MP[playernum].resource < 15) { Money = "M"; }
             if (MP[playernum].resource >= 15) { Money = "H"; }
 
             if (MP[Eplayernum].resource < 10) { EnemyMoney = "L"; }
-            if (MP[Eplayernum].resource >= 10 & MP[0].resource < 15) { EnemyMoney = "M"; }
+            if (MP[Eplayernum].resource >= 10 & MP[Eplayernum].resource < 15) { EnemyMoney = "M"; }
             if (MP[Eplayernum].resource >= 15) { EnemyMoney = "H"; }
 
             // Income bands use CurrentRes: 2 or less is L, 3 to 5 is M, 6 or more is H.
@@ -143,8 +142,8 @@ namespace Neon
 
                 //set current values as previous values
                 PrevUC = UnitCount;
-                // The snapshot must be taken before WriteCase or RandomStrategy runs. Both reload
-                // the case file, and that overwrites the current band fields.
+                // The snapshot must be taken before RandomStrategy runs, which matches the cases
+                // against it.
                 PrevEUC = EnemyUnitCount;
                 PrevM = Money;
                 PrevEM = EnemyMoney;
@@ -169,6 +168,11 @@ namespace Neon
                 //clear script
                 Script.RemoveRange(0, Script.Count);
 
+                // Rates the phase that is ending against the snapshot from its start, before the
+                // snapshot is retaken. This happens before phaseNum changes, so the case is stored
+                // under the old phase number.
+                WriteCase();
+
                 //catalog previous stats as ones to compare next metric pass against
                 PrevUC = UnitCount;
                 PrevEUC = EnemyUnitCount;
@@ -178,10 +182,6 @@ namespace Neon
                 PrevHP = BaseHP;
                 PrevEHP = EBaseHP;
 
-
-                // Rates the phase that is ending against the snapshot from its start. This happens
-                // before phaseNum changes, so the case is stored under the old phase number.
-                WriteCase();
                 phaseNum = 2;
                 Strategy = "";
                 RandomStrategy();
@@ -211,6 +211,8 @@ namespace Neon
                 //Clear script
                 Script.RemoveRange(0, Script.Count);
 
+                WriteCase();
+
                 //set current values as previous values
                 PrevUC = UnitCount;
                 PrevEUC = EnemyUnitCount;
@@ -220,7 +222,6 @@ namespace Neon
                 PrevHP = BaseHP;
                 PrevEHP = EBaseHP;
 
-                WriteCase();
                 phaseNum = 3;
                 Strategy = "";
                 RandomStrategy();
@@ -232,6 +233,8 @@ namespace Neon
             {
                 //Clear script
                 Script.RemoveRange(0, Script.Count);
+
+                WriteCase();
                 
                 //set current values as previous values
                 PrevUC = UnitCount;
@@ -242,7 +245,6 @@ namespace Neon
                 PrevHP = BaseHP;
                 PrevEHP = EBaseHP;
 
-                WriteCase();
                 phaseNum = 4;
                 Strategy = "";
                 RandomStrategy();
@@ -264,6 +266,7 @@ namespace Neon
             bool pass = false;
             int id, Rating;
             id = Rating = 0;
+            string UnitCount = "", EnemyUnitCount = "", Money = "", EnemyMoney = "", Phase = "", income = "", BaseHP = "", EBaseHP = "", Strategy = "";
             // Character positions of every '|' on the current line. Entry n is the pipe before
             // field n+1.
             List<int> PipePos = new List<int>();
@@ -467,10 +470,10 @@ namespace Neon
                     if (PrevUC == Cases[casenum].UnitCount) { temptile++; }
                     if (PrevEUC == Cases[casenum].EnemyUnitCount) { temptile++; }
                     if (PrevM == Cases[casenum].Money) { temptile++; }
-                    if (EnemyMoney == Cases[casenum].EnemyMoney) { temptile++; }
+                    if (PrevEM == Cases[casenum].EnemyMoney) { temptile++; }
                     if (PrevIN == Cases[casenum].income) { temptile++; }
                     if (PrevHP == Cases[casenum].BaseHP) { temptile++; }
-                    if (PrevEM == Cases[casenum].EBaseHP) { temptile++; }
+                    if (PrevEHP == Cases[casenum].EBaseHP) { temptile++; }
                     //if 7 or more comparisons match, isolate that case
                     //and set a matching flag, since it will be the top, mark the case number
                     if (temptile >= 7) { MatchedCases.Add(casenum); match = true; }
@@ -1207,16 +1210,16 @@ namespace Neon
                         if (PrevUC == Cases[i].UnitCount) { matchingelements++; }
                         if (PrevEUC == Cases[i].EnemyUnitCount) { matchingelements++; }
                         if (PrevM == Cases[i].Money) { matchingelements++; }
-                        if (EnemyMoney == Cases[i].EnemyMoney) { matchingelements++; }
+                        if (PrevEM == Cases[i].EnemyMoney) { matchingelements++; }
                         if (PrevIN == Cases[i].income) { matchingelements++; }
                         if (PrevHP == Cases[i].BaseHP) { matchingelements++; }
-                        if (PrevEM == Cases[i].EBaseHP) { matchingelements++; }
-                        // Nine fields are compared here, and a case counts as found when exactly 8
+                        if (PrevEHP == Cases[i].EBaseHP) { matchingelements++; }
+                        // Nine fields are compared here, and a case counts as found when all 9
                         // agree.
                         if (PrevStrat == Cases[i].Strategy) { matchingelements++; }
 
                         //if match, adjust accordingly, found is true then write to file
-                        if (matchingelements == 8)
+                        if (matchingelements == 9)
                         {
                             foundcase = true;
 

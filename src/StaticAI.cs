@@ -138,6 +138,7 @@ namespace Neon
                     // distance between centres. For example, a unit with range 50 triggers it
                     // within 124 of the base.
                     baseBoundingBox.Radius = 64;
+                    defend = false;
                     for (int i2 = 0; i2 < Units.Count; i2++)
                     {
                         if (Units[i2].alive)
@@ -162,7 +163,7 @@ namespace Neon
                                         }
                                     }
                                 }
-                                else
+                                else if (!defend)
                                 {
                                     defend = false;
                                     foreach (Sprite s in Units) //move all back to base
@@ -170,7 +171,8 @@ namespace Neon
                                         if (s.faction == Players[playernum].faction)
                                         {
                                             // Only units recalled for defence (task -1) are sent
-                                            // back. Units on missions keep their orders.
+                                            // back, and only while no enemy found so far is near
+                                            // the base. Units on missions keep their orders.
                                             if (s.task == -1)
                                             {
                                                 // Targeting the unit's own tile stops it where it
@@ -555,7 +557,7 @@ namespace Neon
                         else
                         {
                             X = int.Parse(lineOfText.Substring(4, 1)); //else a respoint
-                            if (X >= 0 && X < ResPoints.Count -1)
+                            if (X >= 0 && X < ResPoints.Count)
                             {
                                 tempres = ResPoints[X].tile; //tempres becomes a respoint
                             }
@@ -746,9 +748,9 @@ namespace Neon
                             // box centred on its position, so the first tile in list order that
                             // overlaps wins.
                             BoundingBox targetbox = new BoundingBox(new Vector3(target, 0), new Vector3(target.X + 8, target.Y + 8, 0));
-                            // If no tile overlaps, this stays 0 and the line is not removed, so
-                            // the command is tried again after the next wait.
-                            int patrolpoint = 0;
+                            // If no tile overlaps, this stays -1, no unit is sent and the line
+                            // is not removed, so the command is tried again after the next wait.
+                            int patrolpoint = -1;
                             foreach (SimpleSprite tile in Tiles)
                             {
                                 BoundingBox sprite = new BoundingBox(new Vector3(tile.Pos.X - 8, tile.Pos.Y - 8, 0), new Vector3(tile.Pos.X + 8, tile.Pos.Y + 8, 0));
@@ -758,6 +760,10 @@ namespace Neon
                                     patrolpoint = tile.tile; //set the tile
                                     break;
                                 }
+                            }
+                            if (patrolpoint < 0)
+                            {
+                                break;
                             }
                             // Requested idle units of each type are sent to stand at the guard
                             // tile as a mission (task 1).

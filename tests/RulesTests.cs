@@ -90,6 +90,100 @@ public class RulesTests
     }
 
     [Fact]
+    public void StaticAIMovesToTheLastPointKeepsDefendingAndSendsNobodyToAGuardSpotOffTheTiles()
+    {
+        string file = Path.GetTempFileName();
+        File.WriteAllText(file, "M F 1\nG T 0 0 1 0 0 0\n");
+        var ai = new StaticAI("", file) { Random = false };
+        var players = new List<Player> { new Player { faction = 0 }, new Player { faction = 1 } };
+        var factory = new List<Building>
+        {
+            new Building(null, new Vector2(142, 480)) { owner = 0, tile = 2 },
+            new Building(null, new Vector2(630, 64)) { owner = 1, tile = 0 },
+        };
+        var points = new List<Building> { new Building(null, Vector2.Zero) { tile = 1 }, new Building(null, Vector2.Zero) { tile = 5 } };
+        // Two tiles far apart: the guard spot halfway between them lies on no tile.
+        var tiles = new List<SimpleSprite> { new SimpleSprite("Grass", new Vector2(0, 0)) { tile = 0 }, new SimpleSprite("Grass", new Vector2(400, 400)) { tile = 1 } };
+        var units = Pool(4);
+        for (int i = 0; i < 2; i++)
+        {
+            units[i].alive = true; units[i].faction = 1; units[i].type = 1; units[i].tile = 3;
+        }
+        void Run()
+        {
+            for (int i = 0; i < 72; i++)
+            {
+                ai.Readline(null, tiles, factory, null, null, null, null, null, null, null, null, players, units, points);
+            }
+        }
+        Run();
+        Assert.All(units.Take(2), u => Assert.Equal(5, u.TargetTile)); // M F 1: the last point
+        Run();
+        Assert.All(units.Take(2), u => Assert.Equal(0, u.task));
+        Assert.Single(ai.Script); // the guard line waits
+        // An enemy by the base, then one far away in the list: the defenders stay on the first.
+        units[2].alive = true; units[2].faction = 0; units[2].Pos = new Vector2(640, 80); units[2].tile = 7;
+        units[3].alive = true; units[3].faction = 0; units[3].Pos = new Vector2(100, 500); units[3].tile = 9;
+        Run();
+        Assert.All(units.Take(2), u => { Assert.Equal(-1, u.task); Assert.Equal(7, u.TargetTile); });
+        File.Delete(file);
+    }
+
+    [Fact]
+    public void SpronckAIPicksARatedStrategyAndRatesTheEndingPhaseAgainstItsStart()
+    {
+        string dir = Path.Combine(Path.GetTempPath(), "neon-sai-" + Guid.NewGuid());
+        Directory.CreateDirectory(dir);
+        string Line(params string[] fields) { return string.Join("\t|\t", fields); }
+        // Three cases fit the start (phase 1, our and their units, money and income low, both
+        // bases high); only "D" is rated above 2. Case 3 differs in both bases, and the last line
+        // fits nothing.
+        File.WriteAllLines(Path.Combine(dir, "SAI.txt"), new[]
+        {
+            "ID\t\tPhase\t\tUnitCount\t\tEnemyCount\t\tincome\t\tBaseHP\t\tEBaseHP\t\tMoney\t\tEnemyMoney\t\tStrategy\t\tRating",
+            Line("0", "1", "L", "L", "L", "H", "H", "L", "L", "O", "1"),
+            Line("1", "1", "L", "L", "L", "H", "H", "L", "L", "D", "7"),
+            Line("2", "1", "L", "L", "L", "H", "H", "L", "L", "M", "1"),
+            Line("3", "1", "L", "L", "L", "L", "L", "L", "L", "O", "9"),
+            Line("4", "3", "L", "L", "L", "L", "L", "L", "L", "B", "9"),
+        });
+        string[] scripts = { "Offense_Strat", "Defense_Strat", "Distraction", "Beehive" };
+        for (int i = 0; i < scripts.Length; i++)
+        {
+            File.WriteAllText(Path.Combine(dir, scripts[i] + ".txt"), "B 0 " + i + "\n");
+        }
+        try
+        {
+            var ai = new SpronckAI("", dir, false);
+            var players = new List<Player> { new Player { faction = 0, resource = 0, CurrentRes = 2 }, new Player { faction = 1, resource = 0, CurrentRes = 2 } };
+            var factory = new List<Building> { new Building(null, Vector2.Zero), new Building(null, Vector2.Zero) };
+            var units = new List<Sprite>();
+            var building = new Building(null, Vector2.Zero);
+            ai.MetricAnalysis(units, players, new List<Building>(), factory, building);
+            for (int run = 0; run < 10; run++)
+            {
+                ai.reset(false);
+                ai.PHASE(false, factory, building);
+                Assert.Equal("D", ai.PrevStrat);
+                Assert.Equal(new[] { "B 0 1" }, ai.Script); // Defense_Strat.txt
+            }
+            // Contact: we now have many units and the enemy much money. Case 1 is the one played,
+            // and it is rated up; no new case is added.
+            units.AddRange(Pool(15).Select(u => { u.faction = 1; return u; }));
+            players[0].resource = 20;
+            ai.MetricAnalysis(units, players, new List<Building>(), factory, building);
+            ai.PHASE(true, factory, building);
+            string[] lines = File.ReadAllLines(Path.Combine(dir, "SAI.txt"));
+            Assert.Equal(6, lines.Length);
+            Assert.Equal(Line("1", "1", "L", "L", "L", "H", "H", "L", "L", "D", "8"), lines[2]);
+            Assert.Equal(Line("0", "1", "L", "L", "L", "H", "H", "L", "L", "O", "1"), lines[1]);
+            Assert.Equal("H", ai.PrevUC); // the new phase starts from the new state
+            Assert.Equal(2, ai.phaseNum);
+        }
+        finally { Directory.Delete(dir, true); }
+    }
+
+    [Fact]
     public void ProduceMPunitChargesEachKindAndStopsWithoutMoneyOrAtTheCap()
     {
         var maker = new Player();
