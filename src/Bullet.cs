@@ -492,7 +492,6 @@ namespace Neon
                 {
                     if (b[i].move_progress >= 1.0f)
                     {
-                        b[i].move_progress = 0;
                         b[i].ResetBullet();
                     }
                     else

@@ -165,7 +165,6 @@ namespace Neon
                                 }
                                 else if (!defend)
                                 {
-                                    defend = false;
                                     foreach (Sprite s in Units) //move all back to base
                                     {
                                         if (s.faction == Players[playernum].faction)

@@ -19,6 +19,16 @@ public class BattleTests
         yield return (Func<bool>)(() => g.Tiles.Count > 0 && g.Factory.Count == 2 && !g.menu);
     }
 
+    /// <summary>Kills the unit; the next frames show one explosion where it stood.</summary>
+    public static IEnumerable<object> DiesWithOneExplosion(Game1 g, Sprite unit)
+    {
+        Vector2 at = unit.Pos;
+        unit.health = 0;
+        yield return 1;
+        Assert.False(unit.alive);
+        Assert.Equal(1, g.Explosions.Count(e => e.alive && e.Pos == at));
+    }
+
     static int Alive(Game1 g, int faction)
     {
         return g.units.Count(u => u.alive && u.faction == faction);
@@ -56,12 +66,7 @@ public class BattleTests
             // The static AI builds its squad and sends it away from its base.
             yield return (Func<bool>)(() => g.units.Any(u => u.alive && u.faction == 1
                 && Vector2.Distance(u.Pos, g.Factory[1].Pos) > 60));
-            // A unit that dies leaves one explosion where it stood.
-            Vector2 at = mine.Pos;
-            mine.health = 0;
-            yield return 1;
-            Assert.False(mine.alive);
-            Assert.Equal(1, g.Explosions.Count(e => e.alive && e.Pos == at));
+            foreach (var step in DiesWithOneExplosion(g, mine)) { yield return step; }
         }
     }
 

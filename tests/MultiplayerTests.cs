@@ -55,13 +55,8 @@ public class MultiplayerTests
             Assert.True(players[1].resource < p2);
             Assert.True(players[0].resource >= p1);
             Assert.True(g.units.Count(u => u.alive && u.faction == 1) >= 3);
-            // A unit that dies leaves one explosion where it stood.
-            Sprite dead = g.units.First(u => u.alive && u.faction == 1);
-            Vector2 at = dead.Pos;
-            dead.health = 0;
-            yield return 1;
-            Assert.False(dead.alive);
-            Assert.Equal(1, g.Explosions.Count(e => e.alive && e.Pos == at));
+            var dead = g.units.First(u => u.alive && u.faction == 1);
+            foreach (var step in BattleTests.DiesWithOneExplosion(g, dead)) { yield return step; }
         }
     }
 
