@@ -1095,7 +1095,7 @@ namespace Neon
                                                     ArtillaryTex, Single_OR_Multi, Players, Cursor, CursorTex, PlaneTex2, CityBlocks, CityTex2, CityTex3, CityTex4, CityTex5,
                                                     HydroPlantTex, Cars, CarTex, TurretTex, ChestTex, LumberTex, FloodCenterTex, CoalTex, PlaneExplosions, explosionTex, LaserCannonTex, GasStationTex,
                                                     CactusTex1, CactusTex2, CactusTex3, TRockTex1, TRockTex2, Lamp1, Lamp2, AutumnTreeTex, SnowTreeTex, PlaneCrash, SandVergeH, GrassVergeH, 
-                                                    CityTex31, CityTex32, BridgeSideTex, BridgeTex, Spronck_AI, STATIC_AI, CraterTex, TankTreadTex, FenceA, FenceA2, FenceH, FrozenPond, MountainTex, HangerTex, LogD, LogD2, LogD3, LogD4, LogH, LogTruck, LogV, RoadsignTex, Helipad, Helipad2, Sandbags, Sandbags2, Sandbags3, false, Editor, EditList, C, DAL);
+                                                    CityTex31, CityTex32, BridgeSideTex, BridgeTex, Spronck_AI, STATIC_AI, CraterTex, TankTreadTex, FenceA, FenceA2, FenceH, FrozenPond, MountainTex, HangerTex, LogD, LogD2, LogD3, LogD4, LogH, LogTruck, LogV, RoadsignTex, Helipad, Helipad2, Sandbags, Sandbags2, Sandbags3, false, Editor, EditList, ContentRootDirectory, DAL);
                                                 // RecalcBlocks runs after setlevel, because it works
                                                 // on the tiles, factories and resource points that
                                                 // setlevel just filled.
@@ -1735,7 +1735,7 @@ namespace Neon
                                                 HydroPlantTex, Cars, CarTex, TurretTex, ChestTex, LumberTex, FloodCenterTex, CoalTex, PlaneExplosions, explosionTex, LaserCannonTex, GasStationTex,
                                                 CactusTex1, CactusTex2, CactusTex3, TRockTex1, TRockTex2, Lamp1, Lamp2, AutumnTreeTex, SnowTreeTex, PlaneCrash, SandVergeH, GrassVergeH,
                                                 CityTex31, CityTex32, BridgeSideTex, BridgeTex, Spronck_AI, STATIC_AI, CraterTex, TankTreadTex, FenceA, FenceA2, FenceH, FrozenPond, MountainTex, HangerTex, LogD, LogD2, LogD3, LogD4, LogH, LogTruck, LogV, RoadsignTex, 
-                                                Helipad, Helipad2, Sandbags, Sandbags2, Sandbags3, false, Editor, EditList, C, DAL);
+                                                Helipad, Helipad2, Sandbags, Sandbags2, Sandbags3, false, Editor, EditList, ContentRootDirectory, DAL);
                                             LEVEL.RecalcBlocks(Tiles, tilenum, units, LEVEL, tilenum, Factory, ResPoint, RockTex, CityTex, WaterTex, CityBlocks, ResPointTex,
                                                 ObjectiveBuildings, Players, Terrain, PlaneCrash,
                                                 Single_OR_Multi, TankTreadTex, FenceA, FenceA2, FenceH, FrozenPond, Helipad, Helipad2, BridgeSideTex, BridgeTex, redtex, bluetex, yellowtex, purpletex, CraterTex,

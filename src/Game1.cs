@@ -355,8 +355,7 @@ namespace Neon
         int Control = 0;
         public int Edit_Index = 0;
         public List<SimpleSprite> EditList;
-        public string C;
-        string ContentRootDirectory { get { return C; } set { C = value; } }
+        public string ContentRootDirectory;
         Viewport VP = new Viewport();
 
         //Menu

@@ -38,7 +38,7 @@ public class RulesTests
         finally { Directory.Delete(dir, true); }
         IEnumerable<object> Script(Game1 g)
         {
-            g.C = dir;
+            g.ContentRootDirectory = dir;
             foreach (var step in BattleTests.StartLevelOne(g)) { yield return step; }
             var objects = g.ObjectiveBuildings;
             Assert.Equal(3, objects.Count);
