@@ -132,9 +132,9 @@ namespace Neon
                                                 b[i].Target.Y = B1.Pos.Y + B1.Rect.Height / 2;
                                                 // The angle is atan2 in radians with 360 added.
                                                 // Sprites read rotation with this offset included.
-                                                b[i].rotation = (float)360 + (float)Math.Atan2((double)(b[i].Target.Y - b[i].Pos.Y), (double)(b[i].Target.X - b[i].Pos.X));
+                                                b[i].rotation = 360 + (float)Math.Atan2(b[i].Target.Y - b[i].Pos.Y, b[i].Target.X - b[i].Pos.X);
                                                 M.Gunrotation = b[i].rotation;
-                                                M.Gunrotation = (float)360 + (float)Math.Atan2((double)(B1.Pos.Y - M.Pos.Y), (double)(B1.Pos.X - M.Pos.X));
+                                                M.Gunrotation = 360 + (float)Math.Atan2(B1.Pos.Y - M.Pos.Y, B1.Pos.X - M.Pos.X);
 
                                                 M.firing = true;
                                                 switch (M.type)
@@ -247,7 +247,7 @@ namespace Neon
                                                             b[i].Target = S.Pos;
                                                             M.firing = true;
                                                             FirstContact = true;
-                                                            b[i].rotation = (float)360 + (float)Math.Atan2((double)(b[i].Target.Y - b[i].Pos.Y), (double)(b[i].Target.X - b[i].Pos.X));
+                                                            b[i].rotation = 360 + (float)Math.Atan2(b[i].Target.Y - b[i].Pos.Y, b[i].Target.X - b[i].Pos.X);
                                                             M.Gunrotation = b[i].rotation;
 
                                                             switch (M.type)
@@ -397,7 +397,7 @@ namespace Neon
                                                             b[i].Pos = M.Pos;
                                                             b[i].Target.X = O.Pos.X + O.tex.Width / 2; ;
                                                             b[i].Target.Y = O.Pos.Y + O.tex.Height / 2;
-                                                            b[i].rotation = (float)360 + (float)Math.Atan2((double)(b[i].Target.Y - b[i].Pos.Y), (double)(b[i].Target.X - b[i].Pos.X));
+                                                            b[i].rotation = 360 + (float)Math.Atan2(b[i].Target.Y - b[i].Pos.Y, b[i].Target.X - b[i].Pos.X);
                                                             M.Gunrotation = b[i].rotation;
 
                                                             M.firing = true;

@@ -47,20 +47,16 @@ namespace Neon
             KeyboardState k = Keyboard.GetState();
             if (k.IsKeyDown(Keys.Right))
                 _pos.X += 1;
-            KeyboardState C = Keyboard.GetState();
-            if (C.IsKeyDown(Keys.Left))
+            if (k.IsKeyDown(Keys.Left))
                 _pos.X -= 1;
-            KeyboardState m = Keyboard.GetState();
-            if (m.IsKeyDown(Keys.Up))
+            if (k.IsKeyDown(Keys.Up))
                 _pos.Y -= 1;
-            KeyboardState c = Keyboard.GetState();
-            if (c.IsKeyDown(Keys.Down))
+            if (k.IsKeyDown(Keys.Down))
                 _pos.Y += 1;
 
-            KeyboardState x = Keyboard.GetState();
-            if (x.IsKeyDown(Keys.A))
+            if (k.IsKeyDown(Keys.A))
                 _xzoom += .001f;
-            if (Keyboard.GetState().IsKeyDown(Keys.S) && _yzoom > .001f)
+            if (k.IsKeyDown(Keys.S) && _yzoom > .001f)
                 _yzoom -= .001f;
 
 

@@ -909,8 +909,7 @@ namespace Neon
                                                 // class-level RAND field is used only for the bridge
                                                 // explosions.
                                                 Random RAND = new Random();
-                                                int RANDCHOICE = -1;
-                                                RANDCHOICE = RAND.Next(0, Factory.Count);
+                                                int RANDCHOICE = RAND.Next(0, Factory.Count);
                                                 // The target is re-rolled until its index differs
                                                 // from the owner, so this relies on Factory indices
                                                 // matching owner numbers 0 to 3. With only one other

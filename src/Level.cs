@@ -1089,7 +1089,7 @@ namespace Neon
 
 				Vector2 PositionLoad = new Vector2();
 
-				string line  = "hello";
+				string line;
 				while ((line = sr.ReadLine()) != null)
 				{
 					// xIndex remembers where 'X' was, so that the 'Y' case can take the x value

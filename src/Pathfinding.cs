@@ -134,8 +134,6 @@ class Pathfinding
 
                         // Facing comes from the move since History was saved, in 45 degree steps
                         // with 0 pointing up; with no movement the rotation is left unchanged.
-                        X = 0;
-                        Y = 0;
                         X = p.Pos.X - p.History.X;
                         Y = p.Pos.Y - p.History.Y;
 

@@ -1196,7 +1196,6 @@ namespace Neon
                     //read file for all cases
                     LoadCaseList();
                     int tempRating = 0;
-                    string Filename2 = Filename;
                     //run check against all cases,
                     //if all match thats a case found, adjust the rating and trigger true
                     bool foundcase = false;
@@ -1337,7 +1336,7 @@ namespace Neon
                     {
                         // The whole file is overwritten with the header and every loaded case, so
                         // any line LoadCaseList did not parse is lost.
-                        StreamWriter objStreamWriter = new StreamWriter(Filename2, false);
+                        StreamWriter objStreamWriter = new StreamWriter(Filename, false);
                         objStreamWriter.WriteLine("ID\t\tPhase\t\tUnitCount\t\tEnemyCount\t\tincome\t\tBaseHP\t\tEBaseHP\t\tMoney\t\tEnemyMoney\t\tStrategy\t\tRating");
 
                         for (int a = 0; a < Cases.Count; a++)
@@ -1459,7 +1458,7 @@ namespace Neon
 
                         // Appends without rewriting, so the existing cases and the header stay as
                         // they are.
-                        StreamWriter objStreamWriter = new StreamWriter(Filename2, true);
+                        StreamWriter objStreamWriter = new StreamWriter(Filename, true);
                         objStreamWriter.WriteLine(Newcase);
                         objStreamWriter.Close();
 
