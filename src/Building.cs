@@ -31,8 +31,8 @@ namespace Neon
         public int health = 500;
         public Rectangle Rect = new Rectangle(0, 0, 23, 20);
         public int cooldown = 24;
-        BoundingSphere m1 = new BoundingSphere();
-        BoundingSphere R = new BoundingSphere();
+        BoundingSphere zone = new BoundingSphere();
+        BoundingSphere unit = new BoundingSphere();
 
         public Building(Texture2D loadedTexture, Vector2 a)
         {
@@ -246,11 +246,11 @@ namespace Neon
             {
                 for (int i = 0; i < r.Count; i++)
                 {
-                    // The reused spheres m1 and R are overwritten for each point and each unit.
+                    // The reused spheres zone and unit are overwritten for each point and each unit.
                     // The capture radius is 60 and the unit radius is 8, so units count within 68.
-                    m1.Center.X = r[i].Pos.X;
-                    m1.Center.Y = r[i].Pos.Y;
-                    m1.Radius = 60;
+                    zone.Center.X = r[i].Pos.X;
+                    zone.Center.Y = r[i].Pos.Y;
+                    zone.Radius = 60;
 
                     int n1 = 0;
                     int n2 = 0;
@@ -262,15 +262,15 @@ namespace Neon
                     {
                         if (n.alive)
                         {
-                            R.Center.X = n.Pos.X;
-                            R.Center.Y = n.Pos.Y;
-                            R.Radius = 8;
+                            unit.Center.X = n.Pos.X;
+                            unit.Center.Y = n.Pos.Y;
+                            unit.Radius = 8;
 
                             // Only living infantry (type 1) count. Factions outside 0..3 are
                             // ignored.
                             if (n.type == 1)
                             {
-                                if (m1.Intersects(R))
+                                if (zone.Intersects(unit))
                                 {
                                     switch (n.faction)
                                     {

@@ -32,7 +32,7 @@ namespace Neon
         public bool FirstContact = false;
         Random RAND = new Random();
         bool isblocked;
-        BoundingSphere m1 = new BoundingSphere();
+        BoundingSphere rangeSphere = new BoundingSphere();
         BoundingSphere targ = new BoundingSphere();
         BoundingBox terrain = new BoundingBox();
         Ray raycast = new Ray();
@@ -65,7 +65,7 @@ namespace Neon
         /// tried in a fixed order: enemy bases, then enemy units, then aircraft objectives on level
         /// 4 of single player. Each unit fires at most one shot per cooldown.
         /// </summary>
-        public void MPFire(List<Sprite> me, List<Bullet> b, Bullet B, List<Building> BASE, List<SoundEffect> Laser, SoundEffect LASER, SoundEffect HInf, SoundEffect Tank, SoundEffect Art,
+        public void MPFire(List<Sprite> me, List<Bullet> b, Bullet B, List<Building> BASE, List<SoundEffect> Sound, SoundEffect Inf, SoundEffect HInf, SoundEffect Tank, SoundEffect Art,
         List<SimpleSprite> Explosions, SimpleSprite explosionTex, SoundEffect explosion, SimpleSprite ART_EXP_TEX, SimpleSprite TANK_EXP_TEX, SimpleSprite INF_EXP_TEX,
         SimpleSprite HINF_EXP_TEX, bool TestMode, List<Building> Objectives, SimpleSprite Plane, SimpleSprite Plane2, SoundEffect HInf2, SoundEffect Inf2, SoundEffect Inf3, bool singleplayer, int level, List<Building> ObjectiveBuildings)
         {
@@ -86,9 +86,9 @@ namespace Neon
                             M.cooldown = 0;
                             M.reload = false;
 
-                            m1.Center.X = M.Pos.X;
-                            m1.Center.Y = M.Pos.Y;
-                            m1.Radius = M.range;
+                            rangeSphere.Center.X = M.Pos.X;
+                            rangeSphere.Center.Y = M.Pos.Y;
+                            rangeSphere.Radius = M.range;
 
                             bool shooting = false;
                             foreach (Building B1 in BASE)
@@ -99,7 +99,7 @@ namespace Neon
                                 // The base test uses radius 50 around Pos against the unit's
                                 // range. The health >= 0 check means a base at exactly 0 can still
                                 // be hit.
-                                if (B1.owner != M.faction && B1.health >= 0 && m1.Intersects(targ))
+                                if (B1.owner != M.faction && B1.health >= 0 && rangeSphere.Intersects(targ))
                                 {
                                     if (!shooting)
                                     {
@@ -148,20 +148,20 @@ namespace Neon
                                                         switch (RND)
                                                         {
                                                             case 0:
-                                                                Laser.Add(LASER);
+                                                                Sound.Add(Inf);
                                                                 break;
                                                             case 1:
-                                                                Laser.Add(Inf2);
+                                                                Sound.Add(Inf2);
                                                                 break;
                                                             case 2:
-                                                                Laser.Add(Inf3);
+                                                                Sound.Add(Inf3);
                                                                 break;
                                                         }
-                                                        // Every shot appends its sound to Laser and plays
-                                                        // the last entry, so Laser grows by one per shot.
+                                                        // Every shot appends its sound to Sound and plays
+                                                        // the last entry, so Sound grows by one per shot.
                                                         // The pitch argument of 1.0 raises the sound one
                                                         // octave.
-                                                        Laser[Laser.Count - 1].Play(.5f, 1.0f, 0.0f);
+                                                        Sound[Sound.Count - 1].Play(.5f, 1.0f, 0.0f);
                                                         break;
                                                     case 2:
                                                         b[i].strength = 4;
@@ -170,13 +170,13 @@ namespace Neon
                                                         b[i].type = M.type;
                                                         if (RAND.Next(2) > 0)
                                                         {
-                                                            Laser.Add(HInf);
+                                                            Sound.Add(HInf);
                                                         }
                                                         else
                                                         {
-                                                            Laser.Add(HInf2);
+                                                            Sound.Add(HInf2);
                                                         }
-                                                        Laser[Laser.Count - 1].Play(.5f, 1.0f, 0.0f);
+                                                        Sound[Sound.Count - 1].Play(.5f, 1.0f, 0.0f);
 
                                                         break;
                                                     case 3:
@@ -185,8 +185,8 @@ namespace Neon
                                                         b[i].owner = M.faction;
                                                         b[i].type = M.type;
                                                         b[i].scale = 3;
-                                                        Laser.Add(Tank);
-                                                        Laser[Laser.Count - 1].Play(.5f, 1.0f, 0.0f);
+                                                        Sound.Add(Tank);
+                                                        Sound[Sound.Count - 1].Play(.5f, 1.0f, 0.0f);
                                                         break;
                                                     case 4:
                                                         b[i].strength = 8;
@@ -194,8 +194,8 @@ namespace Neon
                                                         b[i].owner = M.faction;
                                                         b[i].type = M.type;
                                                         b[i].scale = 3;
-                                                        Laser.Add(Art);
-                                                        Laser[Laser.Count - 1].Play(.5f, 1.0f, 0.0f);
+                                                        Sound.Add(Art);
+                                                        Sound[Sound.Count - 1].Play(.5f, 1.0f, 0.0f);
                                                         break;
                                                 }
                                                 shooting = true;
@@ -224,7 +224,7 @@ namespace Neon
                                             targ.Center.X = S.Pos.X;
                                             targ.Center.Y = S.Pos.Y;
                                             targ.Radius = 50;
-                                            if (m1.Intersects(targ))
+                                            if (rangeSphere.Intersects(targ))
                                             {
                                                 if (!shooting)
                                                 {
@@ -261,16 +261,16 @@ namespace Neon
                                                                     switch (RND)
                                                                     {
                                                                         case 0:
-                                                                            Laser.Add(LASER);
+                                                                            Sound.Add(Inf);
                                                                             break;
                                                                         case 1:
-                                                                            Laser.Add(Inf2);
+                                                                            Sound.Add(Inf2);
                                                                             break;
                                                                         case 2:
-                                                                            Laser.Add(Inf3);
+                                                                            Sound.Add(Inf3);
                                                                             break;
                                                                     }
-                                                                    Laser[Laser.Count - 1].Play(.5f, 1.0f, 0.0f);
+                                                                    Sound[Sound.Count - 1].Play(.5f, 1.0f, 0.0f);
                                                                     break;
                                                                 case 2:
                                                                     // Against units, heavy infantry has strength 1, not
@@ -282,13 +282,13 @@ namespace Neon
                                                                     b[i].type = M.type;
                                                                     if (RAND.Next(2) > 0)
                                                                     {
-                                                                        Laser.Add(HInf);
+                                                                        Sound.Add(HInf);
                                                                     }
                                                                     else
                                                                     {
-                                                                        Laser.Add(HInf2);
+                                                                        Sound.Add(HInf2);
                                                                     }
-                                                                    Laser[Laser.Count - 1].Play(.5f, 1.0f, 0.0f);
+                                                                    Sound[Sound.Count - 1].Play(.5f, 1.0f, 0.0f);
                                                                     break;
                                                                 case 3:
                                                                     b[i].strength = 8;
@@ -296,8 +296,8 @@ namespace Neon
                                                                     b[i].owner = M.faction;
                                                                     b[i].type = M.type;
                                                                     b[i].scale = 3;
-                                                                    Laser.Add(Tank);
-                                                                    Laser[Laser.Count - 1].Play(.5f, 1.0f, 0.0f);
+                                                                    Sound.Add(Tank);
+                                                                    Sound[Sound.Count - 1].Play(.5f, 1.0f, 0.0f);
                                                                     break;
                                                                 case 4:
                                                                     b[i].strength = 10;
@@ -305,8 +305,8 @@ namespace Neon
                                                                     b[i].owner = M.faction;
                                                                     b[i].type = M.type;
                                                                     b[i].scale = 3;
-                                                                    Laser.Add(Art);
-                                                                    Laser[Laser.Count - 1].Play(.5f, 1.0f, 0.0f);
+                                                                    Sound.Add(Art);
+                                                                    Sound[Sound.Count - 1].Play(.5f, 1.0f, 0.0f);
                                                                     break;
                                                             }
                                                             shooting = true;
@@ -384,7 +384,7 @@ namespace Neon
                                             targ.Center.X = O.Pos.X + O.tex.Width / 2;
                                             targ.Center.Y = O.Pos.Y + O.tex.Height / 2;
                                             targ.Radius = 50;
-                                            if (O.health >= 0 && m1.Intersects(targ))
+                                            if (O.health >= 0 && rangeSphere.Intersects(targ))
                                             {
 
                                                 if (!shooting)
@@ -413,8 +413,8 @@ namespace Neon
                                                                     {
                                                                         case 0:
                                                                             // These sounds play directly at pitch 0 and are not
-                                                                            // added to Laser.
-                                                                            LASER.Play(.5f, 0.0f, 0.0f);
+                                                                            // added to Sound.
+                                                                            Inf.Play(.5f, 0.0f, 0.0f);
                                                                             break;
                                                                         case 1:
                                                                             Inf2.Play(.5f, 0.0f, 0.0f);

@@ -904,7 +904,7 @@ namespace Neon
                                             B.Rect.X = 0;
                                             if (Factory.Count > 1)
                                             {
-                                                bool S = false;
+                                                bool noTarget = false;
                                                 // A new Random is created for each shot; the
                                                 // class-level RAND field is used only for the bridge
                                                 // explosions.
@@ -924,48 +924,48 @@ namespace Neon
                                                         B.owner = -1;
                                                         B.Rect.Y = 0;
                                                         B.Rect.X = 0;
-                                                        S = true;
+                                                        noTarget = true;
                                                         break;
                                                     }
                                                 }
 
-                                                if (!S)
+                                                if (!noTarget)
                                                 {
                                                     // Set to 1 here and incremented once per frame
                                                     // below, so the stored beam lasts about 20 frames
                                                     // before being cleared.
                                                     laserstage = 1;
-                                                    float GOTO = B.Pos.X + 20;
+                                                    float beamX = B.Pos.X + 20;
                                                     // The beam is drawn in 5-pixel steps from the cannon
                                                     // up past the top edge (down to Y -10). The points
                                                     // are also stored in LaserPos so the beam stays
                                                     // visible on later frames.
                                                     for (float i = B.Pos.Y; i > -10; i -= 5) 
                                                     {                                                    
-                                                        LaserPos.Add(new Vector2(GOTO, i));
-                                                        spriteBatch.Draw(LaserTex2.tex, new Vector2(GOTO, i), Color.White);
+                                                        LaserPos.Add(new Vector2(beamX, i));
+                                                        spriteBatch.Draw(LaserTex2.tex, new Vector2(beamX, i), Color.White);
                                                     }
 
-                                                    GOTO = Factory[RANDCHOICE].Pos.X + 20;
+                                                    beamX = Factory[RANDCHOICE].Pos.X + 20;
                                                     // The second half of the beam runs from Y 0 down to
                                                     // the target factory, so it appears to come in from
                                                     // above.
                                                     for (float i = 0; i < Factory[RANDCHOICE].Pos.Y; i += 5) 
                                                     {                                                    
-                                                        LaserPos.Add(new Vector2(GOTO, i));
-                                                        spriteBatch.Draw(LaserTex3.tex, new Vector2(GOTO, i), Color.White);
+                                                        LaserPos.Add(new Vector2(beamX, i));
+                                                        spriteBatch.Draw(LaserTex3.tex, new Vector2(beamX, i), Color.White);
                                                     }
 
-                                                    int XX = 1;
-                                                    int YY = 1;
+                                                    int offsetX = 1;
+                                                    int offsetY = 1;
 
                                                     // Fifteen explosions scatter over a 40 × 40 area
                                                     // offset from the factory position.
                                                     for (int i = 0; i < 15; i++)
                                                     {
-                                                        XX = RAND.Next(0, 40);
-                                                        YY = RAND.Next(0, 40);
-                                                        Explosions.Add(new SimpleSprite(ExplosionTex.tex, new Vector2(Factory[RANDCHOICE].Pos.X + XX, Factory[RANDCHOICE].Pos.Y + YY)));
+                                                        offsetX = RAND.Next(0, 40);
+                                                        offsetY = RAND.Next(0, 40);
+                                                        Explosions.Add(new SimpleSprite(ExplosionTex.tex, new Vector2(Factory[RANDCHOICE].Pos.X + offsetX, Factory[RANDCHOICE].Pos.Y + offsetY)));
                                                     }
 
                                                     // In single player, factory index 1 takes 600 damage
@@ -1530,25 +1530,26 @@ namespace Neon
 
             if (Single_OR_Multi == 1)
             {
-                // The air support bar appears on level 2 once distancetimer passes 1.5. TT works
-                // out to |distancetimer − 1|, capped at 9.25; for example, distancetimer 5 gives
-                // 4. The logo moves 0.08 per unpaused frame until the cap is reached.
+                // The air support bar appears on level 2 once distancetimer passes 1.5. barlength
+                // works out to |distancetimer − 1|, capped at 9.25; for example, distancetimer 5
+                // gives 4. The logo moves 0.08 per unpaused frame until the cap is reached.
                 if (Levelnum == 2) if (distancetimer > 1.5f)
                     {
                         spriteBatch.Draw(bar, new Vector2(200 - 30, 560 - 30), null, Color.White, 0, TempVector, new Vector2(.75f, .5f), 0, 0);
-                        float TT = 10;
-                        TT *= ((distancetimer - 1) / 10);
-                        if (TT < 0) TT = -TT;
-                        if (TT > 9.25)
+                        float barlength = 10;
+                        barlength *= ((distancetimer - 1) / 10);
+                        if (barlength < 0) barlength = -barlength;
+                        if (barlength > 9.25)
                         {
-                            TT = 9.25f;
+                            barlength = 9.25f;
                         }
                         else if (!paused)
                         {
                             logoX += .08f;
                         }
-                        // The negative X scale stretches the line leftward from X 530 as TT grows.
-                        spriteBatch.Draw(barline, new Vector2(530, 560 - 30), null, Color.White, 0, TempVector, new Vector2(-TT, 20), 0, 0);
+                        // The negative X scale stretches the line leftward from X 530 as barlength
+                        // grows.
+                        spriteBatch.Draw(barline, new Vector2(530, 560 - 30), null, Color.White, 0, TempVector, new Vector2(-barlength, 20), 0, 0);
                         spriteBatch.Draw(airsupportlogo, new Vector2(logoX, 545 - 30), null, Color.White, 0, TempVector, .55f, 0, 0);
                         spriteBatch.Draw(AirSupportText, new Vector2(250 + 30, 570 - 70), null, Color.White, 0, TempVector, .8f, 0, 0);
                     }

@@ -65,7 +65,7 @@ namespace Neon
 		/// from the previous map would pile up and the fixed indices such as Factory[0] would point
 		/// at the wrong map.
 		/// </summary>
-		public void DeleteLevelAssets(List<Sprite> units, List<Building> Factory, List<Bullet> Bullets, List<Building> ResPoint, Player Player1, Player Enemy, List<SoundEffect> Laser, List<SimpleSprite> Tiles, List<SimpleSprite> Terrain, List<Song> Soundtrack, List<Building> Objectives
+		public void DeleteLevelAssets(List<Sprite> units, List<Building> Factory, List<Bullet> Bullets, List<Building> ResPoint, Player Player1, Player Enemy, List<SoundEffect> Sound, List<SimpleSprite> Tiles, List<SimpleSprite> Terrain, List<Song> Soundtrack, List<Building> Objectives
 		                             , int Single_OR_Multi, List<Player> Players,List<SimpleSprite> cursor, List<SimpleSprite> Cars,List<SimpleSprite> CityBlocks,List<SimpleSprite> Explosions, List<SimpleSprite> PlaneExplosions, SpronckAI Spronck_AI, StaticAI STATIC_AI, List<SimpleSprite> EditList)
 
 		{
@@ -106,7 +106,7 @@ namespace Neon
 			Terrain.RemoveRange(0,Terrain.Count);
 			Cars.RemoveRange(0,Cars.Count);
 			ResPoint.RemoveRange(0,ResPoint.Count);
-			Laser.RemoveRange(0,Laser.Count);
+			Sound.RemoveRange(0,Sound.Count);
 			Tiles.RemoveRange(0,Tiles.Count);
 			Objectives.RemoveRange(0,Objectives.Count);
 			cursor.RemoveRange(0,cursor.Count);

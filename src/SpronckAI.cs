@@ -458,29 +458,29 @@ namespace Neon
 
                 // Number of the eight situation fields that agree with a case. The strategy is not
                 // compared here.
-                int temptile;
+                int matchingelements;
                 int casenum;
                 //go through case list, and look for exact matches
                 for (casenum = 0; casenum < Cases.Count; casenum++)
                 {
                     //reset temporary counter
-                    temptile = 0;
+                    matchingelements = 0;
                     //run comparisions
-                    if (phaseNum.ToString() == Cases[casenum].Phase) { temptile++; }
-                    if (PrevUC == Cases[casenum].UnitCount) { temptile++; }
-                    if (PrevEUC == Cases[casenum].EnemyUnitCount) { temptile++; }
-                    if (PrevM == Cases[casenum].Money) { temptile++; }
-                    if (PrevEM == Cases[casenum].EnemyMoney) { temptile++; }
-                    if (PrevIN == Cases[casenum].income) { temptile++; }
-                    if (PrevHP == Cases[casenum].BaseHP) { temptile++; }
-                    if (PrevEHP == Cases[casenum].EBaseHP) { temptile++; }
+                    if (phaseNum.ToString() == Cases[casenum].Phase) { matchingelements++; }
+                    if (PrevUC == Cases[casenum].UnitCount) { matchingelements++; }
+                    if (PrevEUC == Cases[casenum].EnemyUnitCount) { matchingelements++; }
+                    if (PrevM == Cases[casenum].Money) { matchingelements++; }
+                    if (PrevEM == Cases[casenum].EnemyMoney) { matchingelements++; }
+                    if (PrevIN == Cases[casenum].income) { matchingelements++; }
+                    if (PrevHP == Cases[casenum].BaseHP) { matchingelements++; }
+                    if (PrevEHP == Cases[casenum].EBaseHP) { matchingelements++; }
                     //if 7 or more comparisons match, isolate that case
                     //and set a matching flag, since it will be the top, mark the case number
-                    if (temptile >= 7) { MatchedCases.Add(casenum); match = true; }
+                    if (matchingelements >= 7) { MatchedCases.Add(casenum); match = true; }
                 }
 
                 System.Random r;
-                int pick, wealthypick;
+                int pick, matchnum;
                 System.Random t;
 
                 string contents;
@@ -507,11 +507,11 @@ namespace Neon
                     {
                         // Fallback when that pick was rated too low. Every match rated above 2 is
                         // scanned, and the last one found wins.
-                        for (wealthypick = 0; wealthypick < MatchedCases.Count; wealthypick++)
+                        for (matchnum = 0; matchnum < MatchedCases.Count; matchnum++)
                         {
-                            if (Cases[MatchedCases[wealthypick]].Rating > 2)
+                            if (Cases[MatchedCases[matchnum]].Rating > 2)
                             {
-                                switch (Cases[MatchedCases[wealthypick]].Strategy)
+                                switch (Cases[MatchedCases[matchnum]].Strategy)
                                 {
                                     case "O": Strategy = "O"; Strategyfile = "/Offense_Strat.txt"; break;
                                     case "M": Strategy = "M"; Strategyfile = "/Distraction.txt"; break;
@@ -582,9 +582,9 @@ namespace Neon
             int i;
             int infs, tanks, hinfs, arts;
             int infsWanted, tanksWanted, artsWanted, hinfsWanted;
-            int numtoadd;
-            int missingtoadd;
-            int lastbuiltrem;
+            int infsMissing;
+            int tanksMissing;
+            int artsMissing;
             string scriptline;
             infs = tanks = hinfs = arts = 0;
             infsWanted = tanksWanted = artsWanted = hinfsWanted = 0;
@@ -638,32 +638,32 @@ namespace Neon
                         {
                             if (infs < infsWanted)
                             {
-                                numtoadd = infsWanted - infs;
-                                for (i = 0; i < numtoadd; i++)
+                                infsMissing = infsWanted - infs;
+                                for (i = 0; i < infsMissing; i++)
                                 {
                                     Units2build.Add(0);
                                 }
                             }
                             if (tanks < tanksWanted)
                             {
-                                missingtoadd = tanksWanted - tanks;
-                                for (i = 0; i < missingtoadd; i++)
+                                tanksMissing = tanksWanted - tanks;
+                                for (i = 0; i < tanksMissing; i++)
                                 {
                                     Units2build.Add(1);
                                 }
                             }
                             if (arts < artsWanted)
                             {
-                                lastbuiltrem = artsWanted - arts;
-                                for (i = 0; i < lastbuiltrem; i++)
+                                artsMissing = artsWanted - arts;
+                                for (i = 0; i < artsMissing; i++)
                                 {
                                     Units2build.Add(2);
                                 }
                             }
                             if (hinfs < hinfsWanted)
                             {
-                                int lastbuilt = hinfsWanted - hinfs;
-                                for (i = 0; i < lastbuilt; i++)
+                                int hinfsMissing = hinfsWanted - hinfs;
+                                for (i = 0; i < hinfsMissing; i++)
                                 {
                                     Units2build.Add(3);
                                 }
@@ -787,32 +787,32 @@ namespace Neon
                         {
                             if (infs < infsWanted)
                             {
-                                numtoadd = infsWanted - infs;
-                                for (i = 0; i < numtoadd; i++)
+                                infsMissing = infsWanted - infs;
+                                for (i = 0; i < infsMissing; i++)
                                 {
                                     Units2build.Add(0);
                                 }
                             }
                             if (tanks < tanksWanted)
                             {
-                                missingtoadd = tanksWanted - tanks;
-                                for (i = 0; i < missingtoadd; i++)
+                                tanksMissing = tanksWanted - tanks;
+                                for (i = 0; i < tanksMissing; i++)
                                 {
                                     Units2build.Add(1);
                                 }
                             }
                             if (arts < artsWanted)
                             {
-                                lastbuiltrem = artsWanted - arts;
-                                for (i = 0; i < lastbuiltrem; i++)
+                                artsMissing = artsWanted - arts;
+                                for (i = 0; i < artsMissing; i++)
                                 {
                                     Units2build.Add(2);
                                 }
                             }
                             if (hinfs < hinfsWanted)
                             {
-                                int lastbuilt = hinfsWanted - hinfs;
-                                for (i = 0; i < lastbuilt; i++)
+                                int hinfsMissing = hinfsWanted - hinfs;
+                                for (i = 0; i < hinfsMissing; i++)
                                 {
                                     Units2build.Add(3);
                                 }
@@ -908,7 +908,7 @@ namespace Neon
                         Script.Remove(Script[0]);
 
                             int TARGET_tile = 0;
-                            int AATT_ResourcePoint = 0;
+                            int AttackResPoint = 0;
                             if (scriptline[2] == 'T')
                             {
 
@@ -918,10 +918,10 @@ namespace Neon
 
                             else 
                             {
-                                AATT_ResourcePoint = int.Parse(scriptline.Substring(4, 1));
-                                if (AATT_ResourcePoint >= 0 && AATT_ResourcePoint < ResPoints.Count)
+                                AttackResPoint = int.Parse(scriptline.Substring(4, 1));
+                                if (AttackResPoint >= 0 && AttackResPoint < ResPoints.Count)
                                 {
-                                    TARGET_tile = ResPoints[AATT_ResourcePoint].tile;
+                                    TARGET_tile = ResPoints[AttackResPoint].tile;
                                 }
 
                                 else
@@ -944,11 +944,10 @@ namespace Neon
                     // The type digit goes into the queue as it is, so B lines use the 0 to 3 queue
                     // codes. For example, "B 1 3" queues three of code 1.
                     case 'B'://B queues units to build: 2 = unit type, 4 = how many
-                        int tempwait;
-                        tempwait = int.Parse(scriptline.Substring(2, 1));
+                        int buildcode = int.Parse(scriptline.Substring(2, 1));
                         for (int x = 0; x < int.Parse(scriptline.Substring(4, 1)); x++)
                         {
-                            Units2build.Add(tempwait);
+                            Units2build.Add(buildcode);
                         }
                         Script.Remove(Script[0]);
 
@@ -1010,32 +1009,32 @@ namespace Neon
                                 {
                                     if (infs < infsWanted)
                                     {
-                                        numtoadd = infsWanted - infs;
-                                        for (i = 0; i < numtoadd; i++)
+                                        infsMissing = infsWanted - infs;
+                                        for (i = 0; i < infsMissing; i++)
                                         {
                                             Units2build.Add(0);
                                         }
                                     }
                                     if (tanks < tanksWanted)
                                     {
-                                        missingtoadd = tanksWanted - tanks;
-                                        for (i = 0; i < missingtoadd; i++)
+                                        tanksMissing = tanksWanted - tanks;
+                                        for (i = 0; i < tanksMissing; i++)
                                         {
                                             Units2build.Add(1);
                                         }
                                     }
                                     if (arts < artsWanted)
                                     {
-                                        lastbuiltrem = artsWanted - arts;
-                                        for (i = 0; i < lastbuiltrem; i++)
+                                        artsMissing = artsWanted - arts;
+                                        for (i = 0; i < artsMissing; i++)
                                         {
                                             Units2build.Add(2);
                                         }
                                     }
                                     if (hinfs < hinfsWanted)
                                     {
-                                        int lastbuilt = hinfsWanted - hinfs;
-                                        for (i = 0; i < lastbuilt; i++)
+                                        int hinfsMissing = hinfsWanted - hinfs;
+                                        for (i = 0; i < hinfsMissing; i++)
                                         {
                                             Units2build.Add(3);
                                         }

@@ -37,8 +37,8 @@ namespace Neon
         public string Strategy = ""; //the strategy the AI uses
         string Strategyfile = ""; //file for same strategy
         string lineOfText;
-        BoundingSphere baseBoundingBox = new BoundingSphere();
-        BoundingSphere UnitBoundingBox = new BoundingSphere();
+        BoundingSphere baseSphere = new BoundingSphere();
+        BoundingSphere unitSphere = new BoundingSphere();
         bool defend;
 
         /// <summary>
@@ -132,12 +132,12 @@ namespace Neon
                 // two buildings.
                 if (Factory.Count > 1)
                 {
-                    baseBoundingBox.Center.X = Factory[1].Pos.X;
-                    baseBoundingBox.Center.Y = Factory[1].Pos.Y;
+                    baseSphere.Center.X = Factory[1].Pos.X;
+                    baseSphere.Center.Y = Factory[1].Pos.Y;
                     // An enemy triggers the defence when its range plus 10 plus 64 reaches the
                     // distance between centres. For example, a unit with range 50 triggers it
                     // within 124 of the base.
-                    baseBoundingBox.Radius = 64;
+                    baseSphere.Radius = 64;
                     defend = false;
                     for (int i2 = 0; i2 < Units.Count; i2++)
                     {
@@ -145,10 +145,10 @@ namespace Neon
                         {
                             if (Units[i2].faction != Players[playernum].faction)
                             {
-                                UnitBoundingBox.Center.X = Units[i2].Pos.X;
-                                UnitBoundingBox.Center.Y = Units[i2].Pos.Y;
-                                UnitBoundingBox.Radius = Units[i2].range + 10;
-                                if (baseBoundingBox.Intersects(UnitBoundingBox))
+                                unitSphere.Center.X = Units[i2].Pos.X;
+                                unitSphere.Center.Y = Units[i2].Pos.Y;
+                                unitSphere.Radius = Units[i2].range + 10;
+                                if (baseSphere.Intersects(unitSphere))
                                 {
                                     // Every own unit drops its task and patrol and heads for the
                                     // intruder's tile. task -1 marks units pulled in this way.
@@ -251,32 +251,32 @@ namespace Neon
                         {
                             if (d < i)
                             {
-                                int half = i - d;
-                                for (int abc = 0; abc < half; abc++)
+                                int missing = i - d;
+                                for (int k = 0; k < missing; k++)
                                 {
                                     Units2build.Add(0);
                                 }
                             }
                             if (e < t)
                             {
-                                int half = t - e;
-                                for (int abc = 0; abc < half; abc++)
+                                int missing = t - e;
+                                for (int k = 0; k < missing; k++)
                                 {
                                     Units2build.Add(1);
                                 }
                             }
                             if (g < h)
                             {
-                                int half = h - g;
-                                for (int abc = 0; abc < half; abc++)
+                                int missing = h - g;
+                                for (int k = 0; k < missing; k++)
                                 {
                                     Units2build.Add(2);
                                 }
                             }
                             if (f < a)
                             {
-                                int half = a - f;
-                                for (int abc = 0; abc < half; abc++)
+                                int missing = a - f;
+                                for (int k = 0; k < missing; k++)
                                 {
                                     Units2build.Add(3);
                                 }
@@ -422,16 +422,16 @@ namespace Neon
                         {
                             if (I < i)
                             {
-                                int half = i - I;
-                                for (int abc = 0; abc < half; abc++)
+                                int missing = i - I;
+                                for (int k = 0; k < missing; k++)
                                 {
                                     Units2build.Add(0);
                                 }
                             }
                             if (T < t)
                             {
-                                int half = t - T;
-                                for (int abc = 0; abc < half; abc++)
+                                int missing = t - T;
+                                for (int k = 0; k < missing; k++)
                                 {
                                     Units2build.Add(1);
                                 }
@@ -439,16 +439,16 @@ namespace Neon
                             }
                             if (H < h)
                             {
-                                int half = h - H;
-                                for (int abc = 0; abc < half; abc++)
+                                int missing = h - H;
+                                for (int k = 0; k < missing; k++)
                                 {
                                     Units2build.Add(2);
                                 }
                             }
                             if (A < a)
                             {
-                                int half = a - A;
-                                for (int abc = 0; abc < half; abc++)
+                                int missing = a - A;
+                                for (int k = 0; k < missing; k++)
                                 {
                                     Units2build.Add(3);
                                 }
@@ -591,10 +591,10 @@ namespace Neon
                     // Format: G at 0, 'T' at 2 to guard between the own base and point 4,
                     // otherwise between points 4 and 6; counts at 8, 10, 12 and 14.
                     case 'G': //for groups command
-                        int faction = int.Parse(lineOfText.Substring(4, 1));
+                        int service = int.Parse(lineOfText.Substring(4, 1));
                         // Position 4 is checked as a resource point index even in the 'T' form,
                         // where it is also the second end of the guard line.
-                        if (faction >= 0 && faction < ResPoints.Count)
+                        if (service >= 0 && service < ResPoints.Count)
                         {
                         }
                         else
@@ -606,8 +606,8 @@ namespace Neon
 
                         if (lineOfText[2] != 'T')
                         {
-                            int resource = int.Parse(lineOfText.Substring(6, 1));
-                            if (resource >= 0 && resource < ResPoints.Count)
+                            int service2 = int.Parse(lineOfText.Substring(6, 1));
+                            if (service2 >= 0 && service2 < ResPoints.Count)
                             {
                             }
                             else
@@ -654,16 +654,16 @@ namespace Neon
                         {
                             if (d < i)
                             {
-                                int half = i - d;
-                                for (int abc = 0; abc < half; abc++)
+                                int missing = i - d;
+                                for (int k = 0; k < missing; k++)
                                 {
                                     Units2build.Add(0);
                                 }
                             }
                             if (e < t)
                             {
-                                int half = t - e;
-                                for (int abc = 0; abc < half; abc++)
+                                int missing = t - e;
+                                for (int k = 0; k < missing; k++)
                                 {
                                     Units2build.Add(1);
                                 }
@@ -671,16 +671,16 @@ namespace Neon
                             }
                             if (g < h)
                             {
-                                int half = h - g;
-                                for (int abc = 0; abc < half; abc++)
+                                int missing = h - g;
+                                for (int k = 0; k < missing; k++)
                                 {
                                     Units2build.Add(2);
                                 }
                             }
                             if (f < a)
                             {
-                                int half = a - f;
-                                for (int abc = 0; abc < half; abc++)
+                                int missing = a - f;
+                                for (int k = 0; k < missing; k++)
                                 {
                                     Units2build.Add(3);
                                 }
@@ -690,16 +690,16 @@ namespace Neon
                         // breaks out without removing it.
                         if (d >= i && e >= t && g >= h && f >= a) //if all are at min requirement
                         {
-                            int faction2 = 0, resource = 0;
+                            int firstTile = 0, secondTile = 0;
                             if (lineOfText[2] == 'T') //if guarding from the own base
                             {
-                                // In the 'T' form, faction2 and resource both end up as tile
+                                // In the 'T' form, firstTile and secondTile both end up as tile
                                 // indices: the own base tile and the point's tile.
-                                faction2 = Factory[playernum].tile;
-                                resource = int.Parse(lineOfText.Substring(4, 1));
-                                if (resource >= 0 && resource < ResPoints.Count)
+                                firstTile = Factory[playernum].tile;
+                                secondTile = int.Parse(lineOfText.Substring(4, 1));
+                                if (secondTile >= 0 && secondTile < ResPoints.Count)
                                 {
-                                    resource = ResPoints[resource].tile;
+                                    secondTile = ResPoints[secondTile].tile;
                                 }
                                 else
                                 {
@@ -709,20 +709,20 @@ namespace Neon
                             }
                             else
                             {
-                                faction2 = int.Parse(lineOfText.Substring(4, 1));
-                                if (faction2 >= 0 && faction2 < ResPoints.Count)
+                                firstTile = int.Parse(lineOfText.Substring(4, 1));
+                                if (firstTile >= 0 && firstTile < ResPoints.Count)
                                 {
-                                    faction2 = ResPoints[faction2].tile;
+                                    firstTile = ResPoints[firstTile].tile;
                                 }
                                 else
                                 {
                                     wait = 70;
                                     break;
                                 }
-                                resource = int.Parse(lineOfText.Substring(6, 1));
-                                if (resource >= 0 && resource < ResPoints.Count)
+                                secondTile = int.Parse(lineOfText.Substring(6, 1));
+                                if (secondTile >= 0 && secondTile < ResPoints.Count)
                                 {
-                                    resource = ResPoints[resource].tile;
+                                    secondTile = ResPoints[secondTile].tile;
                                 }
                                 else
                                 {
@@ -733,8 +733,8 @@ namespace Neon
                             Vector2 target = new Vector2();
                             // The guard spot is the midpoint of the two tiles. For example, tiles
                             // at (0,0) and (64,32) give (32,16).
-                            target.X = (Tiles[faction2].Pos.X + Tiles[resource].Pos.X) / 2;
-                            target.Y = (Tiles[faction2].Pos.Y + Tiles[resource].Pos.Y) / 2;
+                            target.X = (Tiles[firstTile].Pos.X + Tiles[secondTile].Pos.X) / 2;
+                            target.Y = (Tiles[firstTile].Pos.Y + Tiles[secondTile].Pos.Y) / 2;
                             if (target.X < 0) //make it positive
                             {
                                 target.X = -target.X;
