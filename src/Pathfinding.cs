@@ -30,8 +30,8 @@ class Pathfinding
     {
         // Only the first and third loops add anything; the two loops bounded by -tilenum run only
         // when tilenum is negative.
-        for (int i = 0; i < tilenum; i+=93) { Placement_Points.Add(i); }
-        for (int i = 0; i < -tilenum; i-=93) { Placement_Points.Add(i); }
+        for (int i = 0; i < tilenum; i+=D) { Placement_Points.Add(i); }
+        for (int i = 0; i < -tilenum; i-=D) { Placement_Points.Add(i); }
         for (int i = 0; i < tilenum; i++) { Placement_Points.Add(i); }
         for (int i = 0; i < -tilenum; i--) { Placement_Points.Add(i); }
     }
@@ -220,13 +220,13 @@ class Pathfinding
                     {
                         unit.TargetTile = unit.TargetTile - i; break;
                     }
-                    if (unit.TargetTile - (i * 93) >= 0 && tiles[unit.TargetTile - (i * 93)].Pos.Y > 24 && tiles[unit.TargetTile - (i * 93)].blocked == false)
+                    if (unit.TargetTile - (i * D) >= 0 && tiles[unit.TargetTile - (i * D)].Pos.Y > 24 && tiles[unit.TargetTile - (i * D)].blocked == false)
                     {
-                        unit.TargetTile = unit.TargetTile - (i * 93); break;
+                        unit.TargetTile = unit.TargetTile - (i * D); break;
                     }
-                    if (unit.TargetTile + (i * 93) < Tilenum && tiles[unit.TargetTile + (i * 93)].Pos.Y < 590 && tiles[unit.TargetTile + (i * 93)].blocked == false)
+                    if (unit.TargetTile + (i * D) < Tilenum && tiles[unit.TargetTile + (i * D)].Pos.Y < 590 && tiles[unit.TargetTile + (i * D)].blocked == false)
                     {
-                        unit.TargetTile = unit.TargetTile + (i * 93); break;
+                        unit.TargetTile = unit.TargetTile + (i * D); break;
                     }
 
                 }
