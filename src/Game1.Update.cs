@@ -1168,22 +1168,22 @@ namespace Neon
                                                         // The cursor is reduced to a single point, and the
                                                         // tile whose 8 by 8 box contains it becomes the
                                                         // target.
-                                                        S.Min.X = Cursor[0].Pos.X;
-                                                        S.Min.Y = Cursor[0].Pos.Y;
-                                                        S.Max.X = Cursor[0].Pos.X;
-                                                        S.Max.Y = Cursor[0].Pos.Y;
+                                                        cursorBox.Min.X = Cursor[0].Pos.X;
+                                                        cursorBox.Min.Y = Cursor[0].Pos.Y;
+                                                        cursorBox.Max.X = Cursor[0].Pos.X;
+                                                        cursorBox.Max.Y = Cursor[0].Pos.Y;
 
                                                         for (int I = 0; I < tilenum; I++)
                                                         {
-                                                            T.Min.X = Tiles[I].Pos.X;
-                                                            T.Min.Y = Tiles[I].Pos.Y;
-                                                            T.Max.X = Tiles[I].Pos.X + 8;
-                                                            T.Max.Y = Tiles[I].Pos.Y + 8;
+                                                            tileBox.Min.X = Tiles[I].Pos.X;
+                                                            tileBox.Min.Y = Tiles[I].Pos.Y;
+                                                            tileBox.Max.X = Tiles[I].Pos.X + 8;
+                                                            tileBox.Max.Y = Tiles[I].Pos.Y + 8;
 
                                                             // Every tile box touching the point overwrites the
                                                             // target, so on a shared edge the highest matching
                                                             // index wins. Clearing the path forces a reroute.
-                                                            if (S.Intersects(T)) { unit.TargetTile = I; unit.Path.Clear(); }
+                                                            if (cursorBox.Intersects(tileBox)) { unit.TargetTile = I; unit.Path.Clear(); }
                                                         }
                                                     }
                                                 }
@@ -1221,12 +1221,12 @@ namespace Neon
                                                     {
                                                         // Each unit counts as a 16 by 16 box centred on its
                                                         // position for the circle test.
-                                                        aBlue.Min.X = unit.Pos.X - 8;
-                                                        aBlue.Min.Y = unit.Pos.Y - 8;
-                                                        aBlue.Max.X = unit.Pos.X + 8;
-                                                        aBlue.Max.Y = unit.Pos.Y + 8;
+                                                        unitBox.Min.X = unit.Pos.X - 8;
+                                                        unitBox.Min.Y = unit.Pos.Y - 8;
+                                                        unitBox.Max.X = unit.Pos.X + 8;
+                                                        unitBox.Max.Y = unit.Pos.Y + 8;
 
-                                                        if (circle.Intersects(aBlue))
+                                                        if (circle.Intersects(unitBox))
                                                         {
                                                             unit.selected = true;
                                                         }
@@ -1416,7 +1416,7 @@ namespace Neon
                                                                 // position to the position itself, and from 200
                                                                 // above it down to it. For a plane at (340, 100),
                                                                 // the box is X 212..340 and Y -100..100.
-                                                                BB = new BoundingBox(new Vector3(ObjectiveBuildings[I].Pos.X - 128, ObjectiveBuildings[I].Pos.Y -200 , 0), new Vector3(ObjectiveBuildings[I].Pos.X, ObjectiveBuildings[I].Pos.Y, 0));
+                                                                bombBox = new BoundingBox(new Vector3(ObjectiveBuildings[I].Pos.X - 128, ObjectiveBuildings[I].Pos.Y -200 , 0), new Vector3(ObjectiveBuildings[I].Pos.X, ObjectiveBuildings[I].Pos.Y, 0));
 
                                                                 // A random explosion is drawn each tick. It is
                                                                 // offset 20 to 99 to the left and 40 to 199 above,
@@ -1433,9 +1433,9 @@ namespace Neon
                                                                     {
                                                                         // Units are treated as 16 by 16 squares from their
                                                                         // top-left position for the bomb test.
-                                                                        BBuni = new BoundingBox(new Vector3(units[x].Pos, 0), new Vector3(units[x].Pos.X + 16, units[x].Pos.Y + 16, 0));
+                                                                        hitBox = new BoundingBox(new Vector3(units[x].Pos, 0), new Vector3(units[x].Pos.X + 16, units[x].Pos.Y + 16, 0));
 
-                                                                        if (BB.Intersects(BBuni))
+                                                                        if (bombBox.Intersects(hitBox))
                                                                         {
                                                                             // Damage is applied per plane per tick. A unit
                                                                             // inside the box loses 1 health on every tick that
@@ -1450,9 +1450,9 @@ namespace Neon
                                                                     // factory is tested as a 128 by 64 box.
                                                                     if (Factory[x].owner != 0)
                                                                     {
-                                                                        BBuni = new BoundingBox(new Vector3(Factory[x].Pos.X, Factory[x].Pos.Y, 0), new Vector3(Factory[x].Pos.X + 128, Factory[x].Pos.Y + 64, 0));
+                                                                        hitBox = new BoundingBox(new Vector3(Factory[x].Pos.X, Factory[x].Pos.Y, 0), new Vector3(Factory[x].Pos.X + 128, Factory[x].Pos.Y + 64, 0));
 
-                                                                        if (BB.Intersects(BBuni))
+                                                                        if (bombBox.Intersects(hitBox))
                                                                         {
                                                                             // Factories lose 2 per plane per tick while inside
                                                                             // the box.
@@ -1775,19 +1775,19 @@ namespace Neon
                                                 {
                                                     if (unit.selected && unit.faction == Players[0].faction)
                                                     {
-                                                        S.Min.X = Cursor[0].Pos.X;
-                                                        S.Min.Y = Cursor[0].Pos.Y;
-                                                        S.Max.X = Cursor[0].Pos.X;
-                                                        S.Max.Y = Cursor[0].Pos.Y;
+                                                        cursorBox.Min.X = Cursor[0].Pos.X;
+                                                        cursorBox.Min.Y = Cursor[0].Pos.Y;
+                                                        cursorBox.Max.X = Cursor[0].Pos.X;
+                                                        cursorBox.Max.Y = Cursor[0].Pos.Y;
 
                                                         for (int I = 0; I < tilenum; I++)
                                                         {
-                                                            T.Min.X = Tiles[I].Pos.X;
-                                                            T.Min.Y = Tiles[I].Pos.Y;
-                                                            T.Max.X = Tiles[I].Pos.X + 8;
-                                                            T.Max.Y = Tiles[I].Pos.Y + 8;
+                                                            tileBox.Min.X = Tiles[I].Pos.X;
+                                                            tileBox.Min.Y = Tiles[I].Pos.Y;
+                                                            tileBox.Max.X = Tiles[I].Pos.X + 8;
+                                                            tileBox.Max.Y = Tiles[I].Pos.Y + 8;
 
-                                                            if (S.Intersects(T)) { unit.TargetTile = I; unit.Path.Clear();}
+                                                            if (cursorBox.Intersects(tileBox)) { unit.TargetTile = I; unit.Path.Clear();}
                                                         }
                                                     }
                                                 }
@@ -1817,12 +1817,12 @@ namespace Neon
                                                 {
                                                     if (unit.faction == Players[0].faction)
                                                     {
-                                                        aBlue.Min.X = unit.Pos.X - 8;
-                                                        aBlue.Min.Y = unit.Pos.Y - 8;
-                                                        aBlue.Max.X = unit.Pos.X + 8;
-                                                        aBlue.Max.Y = unit.Pos.Y + 8;
+                                                        unitBox.Min.X = unit.Pos.X - 8;
+                                                        unitBox.Min.Y = unit.Pos.Y - 8;
+                                                        unitBox.Max.X = unit.Pos.X + 8;
+                                                        unitBox.Max.Y = unit.Pos.Y + 8;
 
-                                                        if (circle.Intersects(aBlue))
+                                                        if (circle.Intersects(unitBox))
                                                         {
                                                             unit.selected = true;
                                                         }
@@ -1861,19 +1861,19 @@ namespace Neon
                                                 {
                                                     if (unit.selected && unit.faction == Players[1].faction)
                                                     {
-                                                        S.Min.X = Cursor[1].Pos.X;
-                                                        S.Min.Y = Cursor[1].Pos.Y;
-                                                        S.Max.X = Cursor[1].Pos.X;
-                                                        S.Max.Y = Cursor[1].Pos.Y;
+                                                        cursorBox.Min.X = Cursor[1].Pos.X;
+                                                        cursorBox.Min.Y = Cursor[1].Pos.Y;
+                                                        cursorBox.Max.X = Cursor[1].Pos.X;
+                                                        cursorBox.Max.Y = Cursor[1].Pos.Y;
 
                                                         for (int I = 0; I < tilenum; I++)
                                                         {
-                                                            T.Min.X = Tiles[I].Pos.X;
-                                                            T.Min.Y = Tiles[I].Pos.Y;
-                                                            T.Max.X = Tiles[I].Pos.X + 8;
-                                                            T.Max.Y = Tiles[I].Pos.Y + 8;
+                                                            tileBox.Min.X = Tiles[I].Pos.X;
+                                                            tileBox.Min.Y = Tiles[I].Pos.Y;
+                                                            tileBox.Max.X = Tiles[I].Pos.X + 8;
+                                                            tileBox.Max.Y = Tiles[I].Pos.Y + 8;
 
-                                                            if (S.Intersects(T)) { unit.TargetTile = I; unit.Path.Clear(); }
+                                                            if (cursorBox.Intersects(tileBox)) { unit.TargetTile = I; unit.Path.Clear(); }
                                                         }
                                                     }
                                                 }
@@ -1904,12 +1904,12 @@ namespace Neon
                                                 {
                                                     if (unit.faction == Players[1].faction)
                                                     {
-                                                        aBlue.Min.X = unit.Pos.X - 8;
-                                                        aBlue.Min.Y = unit.Pos.Y - 8;
-                                                        aBlue.Max.X = unit.Pos.X + 8;
-                                                        aBlue.Max.Y = unit.Pos.Y + 8;
+                                                        unitBox.Min.X = unit.Pos.X - 8;
+                                                        unitBox.Min.Y = unit.Pos.Y - 8;
+                                                        unitBox.Max.X = unit.Pos.X + 8;
+                                                        unitBox.Max.Y = unit.Pos.Y + 8;
 
-                                                        if (circle.Intersects(aBlue))
+                                                        if (circle.Intersects(unitBox))
                                                         {
                                                             unit.selected = true;
                                                         }
@@ -1951,19 +1951,19 @@ namespace Neon
                                                     {
                                                         if (unit.selected && unit.faction == Players[2].faction)
                                                         {
-                                                            S.Min.X = Cursor[2].Pos.X;
-                                                            S.Min.Y = Cursor[2].Pos.Y;
-                                                            S.Max.X = Cursor[2].Pos.X;
-                                                            S.Max.Y = Cursor[2].Pos.Y;
+                                                            cursorBox.Min.X = Cursor[2].Pos.X;
+                                                            cursorBox.Min.Y = Cursor[2].Pos.Y;
+                                                            cursorBox.Max.X = Cursor[2].Pos.X;
+                                                            cursorBox.Max.Y = Cursor[2].Pos.Y;
 
                                                             for (int I = 0; I < tilenum; I++)
                                                             {
-                                                                T.Min.X = Tiles[I].Pos.X;
-                                                                T.Min.Y = Tiles[I].Pos.Y;
-                                                                T.Max.X = Tiles[I].Pos.X + 8;
-                                                                T.Max.Y = Tiles[I].Pos.Y + 8;
+                                                                tileBox.Min.X = Tiles[I].Pos.X;
+                                                                tileBox.Min.Y = Tiles[I].Pos.Y;
+                                                                tileBox.Max.X = Tiles[I].Pos.X + 8;
+                                                                tileBox.Max.Y = Tiles[I].Pos.Y + 8;
 
-                                                                if (S.Intersects(T)) { unit.TargetTile = I; unit.Path.Clear(); }
+                                                                if (cursorBox.Intersects(tileBox)) { unit.TargetTile = I; unit.Path.Clear(); }
                                                             }
                                                         }
                                                     }
@@ -1994,12 +1994,12 @@ namespace Neon
                                                     {
                                                         if (unit.faction == Players[2].faction)
                                                         {
-                                                            aBlue.Min.X = unit.Pos.X - 8;
-                                                            aBlue.Min.Y = unit.Pos.Y - 8;
-                                                            aBlue.Max.X = unit.Pos.X + 8;
-                                                            aBlue.Max.Y = unit.Pos.Y + 8;
+                                                            unitBox.Min.X = unit.Pos.X - 8;
+                                                            unitBox.Min.Y = unit.Pos.Y - 8;
+                                                            unitBox.Max.X = unit.Pos.X + 8;
+                                                            unitBox.Max.Y = unit.Pos.Y + 8;
 
-                                                            if (circle.Intersects(aBlue))
+                                                            if (circle.Intersects(unitBox))
                                                             {
                                                                 unit.selected = true;
                                                             }
@@ -2039,19 +2039,19 @@ namespace Neon
                                                     {
                                                         if (unit.selected && unit.faction == Players[3].faction)
                                                         {
-                                                            S.Min.X = Cursor[3].Pos.X;
-                                                            S.Min.Y = Cursor[3].Pos.Y;
-                                                            S.Max.X = Cursor[3].Pos.X;
-                                                            S.Max.Y = Cursor[3].Pos.Y;
+                                                            cursorBox.Min.X = Cursor[3].Pos.X;
+                                                            cursorBox.Min.Y = Cursor[3].Pos.Y;
+                                                            cursorBox.Max.X = Cursor[3].Pos.X;
+                                                            cursorBox.Max.Y = Cursor[3].Pos.Y;
 
                                                             for (int I = 0; I < tilenum; I++)
                                                             {
-                                                                T.Min.X = Tiles[I].Pos.X;
-                                                                T.Min.Y = Tiles[I].Pos.Y;
-                                                                T.Max.X = Tiles[I].Pos.X + 8;
-                                                                T.Max.Y = Tiles[I].Pos.Y + 8;
+                                                                tileBox.Min.X = Tiles[I].Pos.X;
+                                                                tileBox.Min.Y = Tiles[I].Pos.Y;
+                                                                tileBox.Max.X = Tiles[I].Pos.X + 8;
+                                                                tileBox.Max.Y = Tiles[I].Pos.Y + 8;
 
-                                                                if (S.Intersects(T)) { unit.TargetTile = I; unit.Path.Clear(); }
+                                                                if (cursorBox.Intersects(tileBox)) { unit.TargetTile = I; unit.Path.Clear(); }
                                                             }
 
                                                         }
@@ -2083,12 +2083,12 @@ namespace Neon
                                                     {
                                                         if (unit.faction == Players[3].faction)
                                                         {
-                                                            aBlue.Min.X = unit.Pos.X - 8;
-                                                            aBlue.Min.Y = unit.Pos.Y - 8;
-                                                            aBlue.Max.X = unit.Pos.X + 8;
-                                                            aBlue.Max.Y = unit.Pos.Y + 8;
+                                                            unitBox.Min.X = unit.Pos.X - 8;
+                                                            unitBox.Min.Y = unit.Pos.Y - 8;
+                                                            unitBox.Max.X = unit.Pos.X + 8;
+                                                            unitBox.Max.Y = unit.Pos.Y + 8;
 
-                                                            if (circle.Intersects(aBlue))
+                                                            if (circle.Intersects(unitBox))
                                                             {
                                                                 unit.selected = true;
                                                             }

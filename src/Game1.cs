@@ -329,7 +329,7 @@ namespace Neon
         public Song Track1,Track2,Track3,Track4,Track5,MenuTrack;
 
         //Additional
-        BoundingBox S,T,aBlue,BB,BBuni;
+        BoundingBox cursorBox,tileBox,unitBox,bombBox,hitBox;
         BoundingSphere circle;
         /// <summary>
         /// A single camera instance used for the whole game.
