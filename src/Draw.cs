@@ -2277,7 +2277,7 @@ namespace Neon
         /// This draws one edge of a selection box as 5-pixel dashes every 10 pixels, coloured by
         /// faction.
         /// </summary>
-        public void DrawHorizontalLine(int thePositionY, Rectangle Selk, SpriteBatch spriteBatch, Texture2D Line, int faction, Camera2d cam)
+        public void DrawHorizontalLine(int thePositionY, Rectangle Selection, SpriteBatch spriteBatch, Texture2D Line, int faction, Camera2d cam)
         {
             Color Colour = Color.White;
 
@@ -2300,28 +2300,28 @@ namespace Neon
             // This uses the device stored in G by the last DRAW call, so DRAW must run first.
             spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.AlphaBlend, SamplerState.LinearClamp, DepthStencilState.Default, RasterizerState.CullNone, null, cam.get_transformation(G));
 
-            if (Selk.Width > 0)
+            if (Selection.Width > 0)
             {
-                // For a positive width, dashes start at Selk.X and stop at least 10 pixels short
-                // of the right edge. A width under 10 draws nothing.
-                for (int i = 0; i <= Selk.Width - 10; i += 10)
+                // For a positive width, dashes start at Selection.X and stop at least 10 pixels
+                // short of the right edge. A width under 10 draws nothing.
+                for (int i = 0; i <= Selection.Width - 10; i += 10)
                 {
-                    if (Selk.Width - i >= 0)
+                    if (Selection.Width - i >= 0)
                     {
-                        spriteBatch.Draw(Line, new Rectangle(Selk.X + i, thePositionY, 5, 2), Colour);
+                        spriteBatch.Draw(Line, new Rectangle(Selection.X + i, thePositionY, 5, 2), Colour);
                     }
                 }
             }
             else
-                if (Selk.Width < 0)
+                if (Selection.Width < 0)
                 {
-                    // For a negative width, dashes go leftward from Selk.X − 10 down to Selk.X +
-                    // Width.
-                    for (int i = -10; i >= Selk.Width; i -= 10)
+                    // For a negative width, dashes go leftward from Selection.X − 10 down to
+                    // Selection.X + Width.
+                    for (int i = -10; i >= Selection.Width; i -= 10)
                     {
-                        if (Selk.Width - i <= 0)
+                        if (Selection.Width - i <= 0)
                         {
-                            spriteBatch.Draw(Line, new Rectangle(Selk.X + i, thePositionY, 5, 2), Colour);
+                            spriteBatch.Draw(Line, new Rectangle(Selection.X + i, thePositionY, 5, 2), Colour);
                         }
                     }
                 }
@@ -2330,7 +2330,7 @@ namespace Neon
             spriteBatch.End();
         }
 
-        public void DrawVerticalLine(int thePositionX, Rectangle Selk, SpriteBatch spriteBatch, Texture2D Line, int faction, Camera2d cam)
+        public void DrawVerticalLine(int thePositionX, Rectangle Selection, SpriteBatch spriteBatch, Texture2D Line, int faction, Camera2d cam)
         {
 
             Color Colour = Color.White;
@@ -2353,30 +2353,30 @@ namespace Neon
 
             spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.AlphaBlend, SamplerState.LinearClamp, DepthStencilState.Default, RasterizerState.CullNone, null, cam.get_transformation(G));
 
-            if (Selk.Height > 0)
+            if (Selection.Height > 0)
             {
 
-                for (int i = -2; i <= Selk.Height; i += 10)
+                for (int i = -2; i <= Selection.Height; i += 10)
                 {
-                    if (Selk.Height - i >= 0)
+                    if (Selection.Height - i >= 0)
                     {
                         // Dashes are turned 90 degrees so they run down the vertical edge,
-                        // starting 2 pixels above Selk.Y.
-                        spriteBatch.Draw(Line, new Rectangle(thePositionX, Selk.Y + i, 5, 2), new Rectangle(0, 0, Line.Width, Line.Height), Colour, MathHelper.ToRadians(90), new Vector2(0, 0), SpriteEffects.None, 0);
+                        // starting 2 pixels above Selection.Y.
+                        spriteBatch.Draw(Line, new Rectangle(thePositionX, Selection.Y + i, 5, 2), new Rectangle(0, 0, Line.Width, Line.Height), Colour, MathHelper.ToRadians(90), new Vector2(0, 0), SpriteEffects.None, 0);
                     }
                 }
             }
             else
-                if (Selk.Height < 0)
+                if (Selection.Height < 0)
                 {
-                    for (int i = 0; i >= Selk.Height; i -= 10)
+                    for (int i = 0; i >= Selection.Height; i -= 10)
                     {
 
-                        if (Selk.Height - i <= 0)
+                        if (Selection.Height - i <= 0)
                         {
                             // The negative-height branch draws unrotated dashes shifted 10 pixels
-                            // left, stepping upward from Selk.Y.
-                            spriteBatch.Draw(Line, new Rectangle(thePositionX - 10, Selk.Y + i, 5, 2), Colour);
+                            // left, stepping upward from Selection.Y.
+                            spriteBatch.Draw(Line, new Rectangle(thePositionX - 10, Selection.Y + i, 5, 2), Colour);
                         }
 
                     }

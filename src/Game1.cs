@@ -348,10 +348,10 @@ namespace Neon
 
         //EditMode
         public bool EDITMODE = false;
-        Rectangle Selk;
-        Rectangle Selk2;
-        Rectangle Selk3;
-        Rectangle Selk4;
+        Rectangle Selection;
+        Rectangle Selection2;
+        Rectangle Selection3;
+        Rectangle Selection4;
         int Control = 0;
         public int Edit_Index = 0;
         public List<SimpleSprite> EditList;
@@ -489,7 +489,7 @@ namespace Neon
             FlagList = new List<SimpleSprite>();
 
             //Create base Select Collision
-            Selk = new Rectangle(0, 0, 0, 0);
+            Selection = new Rectangle(0, 0, 0, 0);
             // The current mouse state is recorded so that the first frame compares against real
             // input rather than a default state. Without it, the first frame could register a
             // false click.
