@@ -45,8 +45,8 @@ namespace Neon
 
         private Vector2 TempVector = new Vector2();
         private Rectangle TempRect = new Rectangle();
-        private BoundingSphere T = new BoundingSphere();
-        private BoundingSphere b = new BoundingSphere();
+        private BoundingSphere captureZone = new BoundingSphere();
+        private BoundingSphere unitSphere = new BoundingSphere();
 
         private System.Random RAND;
         
@@ -730,23 +730,23 @@ namespace Neon
 
                             // The capture circle has radius 30 around the turret. Only type 1
                             // units of faction 0 or 1 are counted.
-                            T.Center.X = B.Pos.X;
-                            T.Center.Y = B.Pos.Y;
-                            T.Radius = 30;
+                            captureZone.Center.X = B.Pos.X;
+                            captureZone.Center.Y = B.Pos.Y;
+                            captureZone.Radius = 30;
 
                             int LiteTeam = 0;
                             int DarkTeam = 0;
 
-                            foreach (Sprite ja in units)
+                            foreach (Sprite unit in units)
                             {
-                                b.Center.X = ja.Pos.X;
-                                b.Center.Y = ja.Pos.Y;
-                                b.Radius = 3;
-                                if (ja.type == 1)
+                                unitSphere.Center.X = unit.Pos.X;
+                                unitSphere.Center.Y = unit.Pos.Y;
+                                unitSphere.Radius = 3;
+                                if (unit.type == 1)
                                 {
-                                    if (T.Intersects(b))
+                                    if (captureZone.Intersects(unitSphere))
                                     {
-                                        switch (ja.faction)
+                                        switch (unit.faction)
                                         {
                                             case 0:
                                                 LiteTeam++;
@@ -803,27 +803,27 @@ namespace Neon
                                     // The capture area is a circle of radius 140, offset (24, 60)
                                     // from the cannon's top-left corner. Only living type 1 units
                                     // inside it are counted.
-                                    T.Center.X = B.Pos.X + 24;
-                                    T.Center.Y = B.Pos.Y + 60;
-                                    T.Radius = 140;
+                                    captureZone.Center.X = B.Pos.X + 24;
+                                    captureZone.Center.Y = B.Pos.Y + 60;
+                                    captureZone.Radius = 140;
 
                                     int TeamA = 0;
                                     int TeamB = 0;
                                     int TeamC = 0;
                                     int TeamD = 0;
 
-                                    foreach (Sprite ja in units)
+                                    foreach (Sprite unit in units)
                                     {
-                                        if (ja.alive)
+                                        if (unit.alive)
                                         {
-                                            b.Center.X = ja.Pos.X;
-                                            b.Center.Y = ja.Pos.Y;
-                                            b.Radius = 3;
-                                            if (ja.type == 1)//infantry only
+                                            unitSphere.Center.X = unit.Pos.X;
+                                            unitSphere.Center.Y = unit.Pos.Y;
+                                            unitSphere.Radius = 3;
+                                            if (unit.type == 1)//infantry only
                                             {
-                                                if (T.Intersects(b))
+                                                if (captureZone.Intersects(unitSphere))
                                                 {
-                                                    switch (ja.faction)
+                                                    switch (unit.faction)
                                                     {
                                                         case 0:
                                                             TeamA++;
