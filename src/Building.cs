@@ -31,8 +31,8 @@ namespace Neon
         public int health = 500;
         public Rectangle Rect = new Rectangle(0, 0, 23, 20);
         public int cooldown = 24;
-        BoundingSphere zone = new BoundingSphere();
-        BoundingSphere unit = new BoundingSphere();
+        BoundingSphere captureZone = new BoundingSphere();
+        BoundingSphere unitSphere = new BoundingSphere();
 
         public Building(Texture2D loadedTexture, Vector2 a)
         {
@@ -246,11 +246,12 @@ namespace Neon
             {
                 for (int i = 0; i < r.Count; i++)
                 {
-                    // The reused spheres zone and unit are overwritten for each point and each unit.
+                    // The reused spheres captureZone and unitSphere are overwritten for each point
+                    // and each unit.
                     // The capture radius is 60 and the unit radius is 8, so units count within 68.
-                    zone.Center.X = r[i].Pos.X;
-                    zone.Center.Y = r[i].Pos.Y;
-                    zone.Radius = 60;
+                    captureZone.Center.X = r[i].Pos.X;
+                    captureZone.Center.Y = r[i].Pos.Y;
+                    captureZone.Radius = 60;
 
                     int n1 = 0;
                     int n2 = 0;
@@ -262,15 +263,15 @@ namespace Neon
                     {
                         if (n.alive)
                         {
-                            unit.Center.X = n.Pos.X;
-                            unit.Center.Y = n.Pos.Y;
-                            unit.Radius = 8;
+                            unitSphere.Center.X = n.Pos.X;
+                            unitSphere.Center.Y = n.Pos.Y;
+                            unitSphere.Radius = 8;
 
                             // Only living infantry (type 1) count. Factions outside 0..3 are
                             // ignored.
                             if (n.type == 1)
                             {
-                                if (zone.Intersects(unit))
+                                if (captureZone.Intersects(unitSphere))
                                 {
                                     switch (n.faction)
                                     {
